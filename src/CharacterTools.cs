@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class CharacterTools : MonoBehaviour
+{
+    public List<MonsterScript> Enemy;
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MessageBoxHeartConfirmScreen : UIMenu
+{
+    private CustomButton confirmButton;
+    private GameObject UIBody;
+
+    public MessageBoxHeartConfirmScreen(Dictionary<string, GameObject> UIObject)
+    {
+        UIBody = UIObject["UIBody"];
+        confirmButton = UIBody.transform.Find("btn").gameObject.AddComponent<CustomButton>();
+        confirmButton.OnTouchUp = ConfirmButtonOnClick;
+    
+        confirmButton.animationName = UIMenu.AnimationName.LargeSquareButton;
+    }
+
+    public override void SetScreen()
+    {
+    }
+    
+    private void ConfirmButtonOnClick()
+    {
+        UIMenuController.menuCursor = UIMenu.State.MESSAGEBOX;
+        nextEvent(ResultCode.Transition.MOVE);
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty internal class with no fields or methods.
+/// </summary>
+internal class dd
+{
+}

@@ -1,0 +1,13 @@
+/*
+ * Advances 2D Toolkit sprite animation by tk2dUITime's unscaled delta, so it keeps playing during
+ * pause.
+ */
+using UnityEngine;
+
+[AddComponentMenu("2D Toolkit/UI/Core/tk2dUISpriteAnimator")]
+public class tk2dUISpriteAnimator : tk2dSpriteAnimator 
+{
+	public override void LateUpdate () {
+		UpdateAnimation(tk2dUITime.deltaTime);
+	}		
+}
