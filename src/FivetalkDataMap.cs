@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MiniJSON;
-using Models.Domain;
 
 [Serializable]
 public class FivetalkDataMap : DataMapper

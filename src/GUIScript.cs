@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Renratia.Objects;
-using Renratia.Models;
-using Renratia.Managers;
 
 public class GUIScript : MonoBehaviour {
 	public enum GuiKind {

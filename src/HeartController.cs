@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using Common.Global;
-using MainGameControll;
 /// <summary>
 /// ハート回復 （15分で１ハート回復する）
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MiniJSON;
-using Models.Domain;
 
 public class InviteListDataMap : DataMapper
 {

@@ -163,4 +163,10 @@ public class ListButton : MonoBehaviour
         }
     }
 
+    private IEnumerator ReleaseKey()
+    {
+        yield return null;
+        onTouchFlag = false;
+    }
+
 }

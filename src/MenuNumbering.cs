@@ -5,6 +5,9 @@ public class MenuNumbering {
 	static public float scale					= 1f;
 	static public Color color					= Color.white;
 	static public int   mode					= 0;
+	public struct Mode {
+		public const int Center = 0;
+	}
 	static public string nameLayer 				= "RankBox";
 	static public GameObject resourceObject		= null;
 	/*

@@ -18,7 +18,7 @@ public class RankingScreen : UIMenu {
     public RankingScreen (Dictionary<string, GameObject> rankingUI) {
         UIBody = rankingUI ["UIBody"];
         rankingUIHeader = rankingUI ["UIHeader"];
-        GameObject go = Instantiate (UIMenuPrefab.GetPrefabMenuList ("ranking")) as GameObject;
+        GameObject go = Object.Instantiate (UIMenuPrefab.GetPrefabMenuList ("ranking")) as GameObject;
         go.transform.parent = UIBody.transform;
         RankingListPart sss = go.GetComponentInChildren<RankingListPart> ();
         sss.callback = SendHeartButtonOnClick;

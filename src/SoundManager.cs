@@ -11,6 +11,10 @@ public class SoundManager : MonoBehaviour
 	Menu = 1,
 	Game
 }
+	// ゲームシーンのSE (GetSoundFileName の番号)
+	public enum Clip : int{
+	SE_Emergency = (int)Define.State.Sound.Danger,	// se_stg__danger
+}
 		class AudioClipInfo{
 			public AudioClip clip = null;
 			public string resourceName;

@@ -1,0 +1,20 @@
+// Stand-in for the Fivetalk sign-in bridge (Android plugin): Login makes a token (random 32 hex characters) and
+// holds it; GetTokenData returns the token of the last Login, or "" before any. Nothing is verified.
+using System;
+using UnityEngine;
+
+public static class FiveTalkAndroidAPI
+{
+	private static string token = string.Empty;
+
+	public static void Login()
+	{
+		token = Guid.NewGuid().ToString("N");
+		Debug.Log("[fivetalk] login");
+	}
+
+	public static string GetTokenData()
+	{
+		return token;
+	}
+}

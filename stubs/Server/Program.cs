@@ -1,0 +1,37 @@
+// Stands in for the game server: starts GameServerStandIn on 127.0.0.1 (port from --port N, env GAME_SERVER_PORT, default 8080).
+using System;
+using System.Threading;
+
+namespace ServerStandIn
+{
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            int port = 8080;
+            string env = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+            if (!string.IsNullOrEmpty(env))
+            {
+                port = int.Parse(env);
+            }
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--port")
+                {
+                    port = int.Parse(args[i + 1]);
+                }
+            }
+
+            GameServerStandIn server = new GameServerStandIn();
+            server.Start(port);
+            Console.WriteLine("[server] listening on http://127.0.0.1:" + server.Port);
+
+            ManualResetEventSlim stop = new ManualResetEventSlim();
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
+            stop.Wait();
+            server.Stop();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.Application: an Android player whose data folder comes from GAME_DATA_PATH.
+using System;
+using System.IO;
+
+namespace UnityEngine;
+
+public static class Application
+{
+    public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+    public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+    public static int targetFrameRate { get; set; } = -1;
+
+    // GAME_DATA_PATH, else $HOME/.game-standin; the folder is made on first use.
+    public static string persistentDataPath
+    {
+        get
+        {
+            string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
+            if (string.IsNullOrEmpty(path))
+                path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-standin");
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+    public static string dataPath { get { return persistentDataPath; } }
+
+    public static string loadedLevelName { get { return SceneLoader.s_LoadedName; } }
+    // The level is loaded at the end of the current frame.
+    public static void LoadLevel(string name) { Engine.s_PendingLevel = name; }
+
+    public static void Quit()
+    {
+        Console.WriteLine("[quit]");
+        Engine.QuitRequested = true;
+        Engine.SendApplicationQuit();
+    }
+
+    public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }
+}
