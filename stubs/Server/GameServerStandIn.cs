@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace ServerStandIn
@@ -83,6 +84,14 @@ namespace ServerStandIn
 
             string address = _app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
             Port = new Uri(address).Port;
+        }
+
+        /// <summary>
+        /// Blocks until the process is asked to end (Ctrl+C, SIGTERM).
+        /// </summary>
+        public void WaitForShutdown()
+        {
+            _app.WaitForShutdownAsync().GetAwaiter().GetResult();
         }
 
         public void Stop()
@@ -160,18 +169,18 @@ namespace ServerStandIn
             }
 
             string imageBase = "http://" + context.Request.Host.Value + "/image/";
-            object answer;
+            string json;
             lock (_lock)
             {
-                answer = Answer(action, prefix, fields, imageBase);
+                object answer = Answer(action, prefix, fields, imageBase);
+                json = answer == null ? null : JsonSerializer.Serialize(answer);
             }
-            if (answer == null)
+            if (json == null)
             {
                 context.Response.StatusCode = 404;
                 return;
             }
 
-            string json = JsonSerializer.Serialize(answer);
             Console.WriteLine("[server] " + action + " " + Field(fields, "game_user_id") + " -> " + (json.Length > 120 ? json.Substring(0, 120) + "..." : json));
             context.Response.ContentType = "application/json; charset=utf-8";
             await context.Response.WriteAsync(json);

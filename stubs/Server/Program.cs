@@ -1,6 +1,5 @@
 // Stands in for the game server: starts GameServerStandIn on 127.0.0.1 (port from --port N, env GAME_SERVER_PORT, default 8080).
 using System;
-using System.Threading;
 
 namespace ServerStandIn
 {
@@ -26,10 +25,7 @@ namespace ServerStandIn
             server.Start(port);
             Console.WriteLine("[server] listening on http://127.0.0.1:" + server.Port);
 
-            ManualResetEventSlim stop = new ManualResetEventSlim();
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
-            stop.Wait();
+            server.WaitForShutdown();
             server.Stop();
             return 0;
         }

@@ -6,11 +6,7 @@ namespace UnityEngine;
 public static class Debug
 {
     public static void Log(object message) { Console.WriteLine(message ?? "Null"); }
-    public static void Log(object message, Object context) { Log(message); }
     public static void LogWarning(object message) { Console.WriteLine("[warning] " + (message ?? "Null")); }
-    public static void LogWarning(object message, Object context) { LogWarning(message); }
     public static void LogError(object message) { Console.WriteLine("[error] " + (message ?? "Null")); }
-    public static void LogError(object message, Object context) { LogError(message); }
     public static void LogException(Exception exception) { Console.WriteLine("[exception] " + exception); }
-    public static void LogException(Exception exception, Object context) { LogException(exception); }
 }

@@ -12,23 +12,23 @@ public static class Engine
 {
     internal sealed class InvokeEntry { public MonoBehaviour Owner; public MethodInfo Method; public float Due, Rate; }
 
-    static readonly List<GameObject> s_Objects = new List<GameObject>();
+    internal static readonly List<GameObject> s_Objects = new List<GameObject>();
     static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
     internal static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
     static readonly List<(Object Obj, float Due)> s_Destroys = new List<(Object, float)>();
     static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
     internal static string s_PendingLevel;
 
-    /// <summary>True once Application.Quit has been called.</summary>
+    // True once Application.Quit has been called.
     public static bool QuitRequested { get; internal set; }
 
-    /// <summary>Active scene objects, a snapshot in creation order.</summary>
+    // Active scene objects, a snapshot in creation order.
     public static IEnumerable<GameObject> AllObjects => s_Objects.Where(g => g.activeInHierarchy).ToArray();
 
-    /// <summary>Loads Resources/Scenes/NAME.json now (Application.LoadLevel waits for the end of the frame).</summary>
+    // Loads Resources/Scenes/NAME.json now (Application.LoadLevel waits for the end of the frame).
     public static void LoadScene(string name) => SceneLoader.Load(name);
 
-    /// <summary>Runs one frame of deltaSeconds real time.</summary>
+    // Runs one frame of deltaSeconds real time.
     public static void Frame(float deltaSeconds = 1f / 60f)
     {
         Time.Advance(deltaSeconds);
@@ -48,7 +48,7 @@ public static class Engine
         if (level != null) SceneLoader.Load(level);
     }
 
-    /// <summary>Runs 1/60 s frames until that much scaled time has passed (real time while timeScale is 0).</summary>
+    // Runs 1/60 s frames until that much scaled time has passed (real time while timeScale is 0).
     public static void Run(float seconds)
     {
         float passed = 0f;
@@ -59,7 +59,7 @@ public static class Engine
         }
     }
 
-    /// <summary>Destroys every object (DontDestroyOnLoad ones too) and clears the engine's static state.</summary>
+    // Destroys every object (DontDestroyOnLoad ones too) and clears the engine's static state.
     public static void Reset()
     {
         foreach (GameObject g in s_Objects.ToArray()) if (g.m_Transform.m_Parent is null) DestroyNow(g);
@@ -75,7 +75,7 @@ public static class Engine
         Resources.ClearCache();
     }
 
-    /// <summary>Calls OnApplicationPause(paused) on the behaviours of active objects.</summary>
+    // Calls OnApplicationPause(paused) on the behaviours of active objects.
     public static void SendApplicationPause(bool paused) => Broadcast("OnApplicationPause", false, paused);
     internal static void SendApplicationQuit() => Broadcast("OnApplicationQuit", false);
 

@@ -105,11 +105,10 @@ public sealed class GameObject : Object
     public static GameObject Find(string name)
     {
         if (name == null) return null;
-        if (!name.Contains('/')) return Engine.AllObjects.FirstOrDefault(g => g.name == name);
         string[] parts = name.Trim('/').Split('/', 2);
-        foreach (GameObject g in Engine.AllObjects)
+        foreach (GameObject g in Engine.s_Objects)
         {
-            if (g.name != parts[0] || name.StartsWith('/') && g.m_Transform.m_Parent is not null) continue;
+            if (g.name != parts[0] || !g.activeInHierarchy || name.StartsWith('/') && g.m_Transform.m_Parent is not null) continue;
             Transform t = parts.Length > 1 ? g.m_Transform.Find(parts[1]) : g.m_Transform;
             if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
         }

@@ -40,8 +40,7 @@ public class Object
     public static T Instantiate<T>(T original) where T : Object => (T)Serialization.Instantiate(original, null, null);
 
     // Active scene objects and their components.
-    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-    public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
     public static Object[] FindObjectsOfType(Type type) =>
         Engine.AllObjects.SelectMany(g => g.m_Components.Prepend<Object>(g)).Where(o => !o.m_Destroyed && type.IsInstanceOfType(o)).ToArray();
 }

@@ -21,7 +21,7 @@ internal static class Serialization
         var list = new List<FieldInfo>();
         for (Type t = type; t != typeof(Object) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
             list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .Where(f => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType)));
+                .Where(f => !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType)));
         return s_Fields[type] = list.ToArray();
     }
 
@@ -30,7 +30,7 @@ internal static class Serialization
         if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
         if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType());
         if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && IsSerializable(t.GetGenericArguments()[0]);
-        if (t.Assembly == typeof(object).Assembly || t.IsAbstract || t.IsInterface) return false;
+        if (t.Assembly == typeof(object).Assembly || t.IsAbstract || t.IsInterface || t.IsSubclassOf(typeof(Delegate))) return false;
         return IsEngineStruct(t) || t.IsDefined(typeof(SerializableAttribute), false);
     }
     static bool IsEngineStruct(Type t) => t.IsValueType && t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
