@@ -4,13 +4,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,9 +19,6 @@ public class HostConsole
 
     /// <summary>Game time run after each command (about 0.1 s).</summary>
     public const float StepTime = 0.1f;
-
-    /// <summary>Longest real time a frame waits for a request's answer.</summary>
-    public static readonly TimeSpan RequestTimeout = TimeSpan.FromSeconds(30);
 
     private readonly TextWriter output;
 
@@ -55,10 +50,12 @@ public class HostConsole
             case "drag": Finger(rest, false); break;
             case "up": Up(); break;
             case "key": Key(rest); break;
-            case "pause": Engine.SendApplicationPause(true); return true;   // in the background: no frames
+            case "pause": Engine.SendApplicationPause(true); return !Engine.QuitRequested;   // in the background: no frames
             case "resume": Engine.SendApplicationPause(false); break;
             case "wait": Run(Number(rest, 0f)); return !Engine.QuitRequested;
             case "gui": GUI.PressButton(rest); break;
+            case "add": Add(rest); break;
+            case "set": Set(rest); break;
             case "show": output.Write(Show()); return !Engine.QuitRequested;
             case "quit": Quit(); return false;
             default: output.WriteLine("[host] unknown command: " + line); return !Engine.QuitRequested;
@@ -71,7 +68,6 @@ public class HostConsole
     public void Quit()
     {
         if (!Engine.QuitRequested) Application.Quit();
-        PlayerPrefs.Save();
     }
 
     /// <summary>The active object of that name (or ending with that path, "a/b"); the most recently created if several.</summary>
@@ -88,43 +84,9 @@ public class HostConsole
         float passed = 0f;
         for (int i = 0, cap = (int)(seconds * 1200f) + 10; passed < seconds - 1e-4f && i < cap && !Engine.QuitRequested; i++)
         {
-            Frame();
+            Engine.Frame(FrameTime);
             passed += Time.timeScale > 0f ? Time.deltaTime : Time.unscaledDeltaTime;
         }
-    }
-
-    // Frames run faster than real time, while the stand-in's WWW answers in real time on the thread pool: before each frame
-    // the host lets the requests that coroutines hold come back, so the game sees each answer one frame after it asked.
-    private static void Frame()
-    {
-        foreach (WWW www in PendingRequests())
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!www.isDone && clock.Elapsed < RequestTimeout) Thread.Sleep(1);
-        }
-        Engine.Frame(FrameTime);
-    }
-
-    // Unfinished WWWs that running coroutines wait on or keep in their locals (read from the engine's coroutine list, which
-    // has no public view; nothing is found if its fields are renamed).
-    private static readonly FieldInfo s_Coroutines = typeof(Coroutine).GetField("s_All", BindingFlags.NonPublic | BindingFlags.Static);
-    private static readonly FieldInfo s_Stack = typeof(Coroutine).GetField("m_Stack", BindingFlags.NonPublic | BindingFlags.Instance);
-
-    private static List<WWW> PendingRequests()
-    {
-        var found = new List<WWW>();
-        if (s_Coroutines?.GetValue(null) is not IList all || s_Stack == null) return found;
-        foreach (object coroutine in all)
-        {
-            if (s_Stack.GetValue(coroutine) is not IList stack) continue;
-            foreach (object routine in stack)
-            {
-                if (routine is WWW www) { if (!www.isDone) found.Add(www); continue; }
-                foreach (FieldInfo f in routine.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (f.FieldType == typeof(WWW) && f.GetValue(routine) is WWW held && !held.isDone) found.Add(held);
-            }
-        }
-        return found;
     }
 
     // ---- touches ----
@@ -154,11 +116,14 @@ public class HostConsole
         }
         Collider2D collider = target.GetComponent<Collider2D>();
         Vector3 world = collider != null ? collider.bounds.center : target.transform.position;
-        Input.SetMouse(camera.WorldToScreenPoint(world));
+        Vector3 screen = camera.WorldToScreenPoint(world);
+        Vector3 viewport = camera.ScreenToViewportPoint(screen);
+        if (viewport.x < 0f || viewport.x > 1f || viewport.y < 0f || viewport.y > 1f) output.WriteLine("[host] " + name + " is off screen");
+        Input.SetMouse(screen);
         Input.PressMouse(0);
-        Frame();
+        Engine.Frame(FrameTime);
         Input.ReleaseMouse(0);
-        Frame();
+        Engine.Frame(FrameTime);
     }
 
     // ListButton reads touches through its list's own camera (the child "Camera" of its grandparent); the rest use the main camera.
@@ -209,14 +174,52 @@ public class HostConsole
         return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : fallback;
     }
 
+    // ---- placing and wiring (the editor's part) ----
+
+    // add VIEW [PARENT]: the view from Resources put in the scene (under PARENT), named as its file, as when a prefab is
+    // dragged into the scene.
+    private void Add(string args)
+    {
+        string[] words = args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || !(Resources.Load(words[0]) is GameObject view)) { output.WriteLine("[host] no view " + args); return; }
+        GameObject placed = (GameObject)UnityEngine.Object.Instantiate(view);
+        placed.name = view.name;
+        if (words.Length > 1) placed.transform.parent = Find(words[1])?.transform;
+    }
+
+    // set OBJECT COMPONENT.FIELD VALUE: the inspector. VALUE is a number, true/false or an enum name, or for a
+    // GameObject/Transform/component field the name or path of an active object.
+    private void Set(string args)
+    {
+        string[] words = args.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+        string[] member = words.Length == 3 ? words[1].Split('.') : new string[0];
+        GameObject target = words.Length == 3 ? Find(words[0]) : null;
+        Component component = target != null && member.Length == 2 ? target.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == member[0]) : null;
+        FieldInfo field = component?.GetType().GetField(member[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (field == null) { output.WriteLine("[host] usage: set OBJECT COMPONENT.FIELD VALUE"); return; }
+        Type type = field.FieldType;
+        string value = words[2];
+        object result;
+        if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+        {
+            GameObject found = Find(value);
+            result = found == null ? null : type == typeof(GameObject) ? found : (object)found.GetComponent(type);
+        }
+        else if (type.IsEnum) result = Enum.Parse(type, value, true);
+        else if (type == typeof(bool)) result = bool.Parse(value);
+        else result = Convert.ChangeType(Number(value, 0f), type, CultureInfo.InvariantCulture);
+        field.SetValue(component, result);
+    }
+
     // ---- show ----
 
-    /// <summary>One line per active object: its path, then texts, sprites and notable state.</summary>
+    /// <summary>One line per active object: its path, then its world position if it collides, texts, sprites and state.</summary>
     public string Show()
     {
         var text = new StringBuilder();
-        text.AppendLine("[show] scene " + Application.loadedLevelName + ", menu " + UIMenuController.menuCursor + ", time " +
-                        Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+        bool menu = UnityEngine.Object.FindObjectOfType<UIMenuController>() != null;
+        text.AppendLine("[show] scene " + Application.loadedLevelName + (menu ? ", menu " + UIMenuController.menuCursor : "") +
+                        ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
         foreach (GameObject g in Engine.AllObjects)
         {
             List<string> notes = Notes(g);
@@ -228,6 +231,11 @@ public class HostConsole
     private static List<string> Notes(GameObject g)
     {
         var notes = new List<string>();
+        if (g.GetComponent<Collider2D>() != null || g.GetComponent<Rigidbody2D>() != null)
+        {
+            Vector3 p = g.transform.position;
+            notes.Add("@" + p.x.ToString("0.##", CultureInfo.InvariantCulture) + "," + p.y.ToString("0.##", CultureInfo.InvariantCulture));
+        }
         foreach (Component c in g.GetComponents<Component>())
         {
             switch (c)

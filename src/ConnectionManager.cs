@@ -545,6 +545,12 @@ public class ConnectionManager : MonoBehaviour
 			}
 		}
 
+		if (ids.Count == 0)
+		{
+			// 受け取れるものが無い (依頼だけ) なら通信しない
+			yield break;
+		}
+
 		Dictionary<string, string> form = new Dictionary<string, string>();
 		form[ConnectionBase.Tag.IdArray] = string.Join(",", ids.ToArray());
 

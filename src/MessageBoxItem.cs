@@ -18,7 +18,6 @@ public class MessageBoxItem : MonoBehaviour
         parent = gameObject.transform.parent.gameObject;
         type = data.type;
 
-		if(type.Equals("request"))
 		{
 			ListButton list = gameObject.transform.parent.GetComponent<ListButton>();
 	        list.isLimited = true;

@@ -64,9 +64,7 @@ public class MessageBoxListPart : MonoBehaviour {
                     listbox.name = itemName;
                     MessageBoxItem item = listbox.AddComponent<MessageBoxItem>();
                     item.SetData(i, data[i]);
-                    if (data[i].type.Equals("request"))
                     {
-                        Log.D("data[i].type.Equals:" + "request");
                         item.callback = SendCallback;
                     }
                 }

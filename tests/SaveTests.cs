@@ -1,24 +1,160 @@
+using System;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
-// D1: セーブ
-public class SaveTests
+// D1: セーブ. Each test starts as a fresh install in its own data folder and reads its saves back after a restart.
+[Collection("engine")]
+public sealed class SaveTests : IDisposable
 {
+    private readonly string home = Path.Combine(TestEnvironment.DataPath, "saves-" + Guid.NewGuid().ToString("N"));
+
+    public SaveTests()
+    {
+        UseDataFolder(home);
+    }
+
+    public void Dispose()
+    {
+        UseDataFolder(TestEnvironment.DataPath);
+    }
+
+    // The program quits (PlayerPrefs written, as HostConsole.Quit does) and starts again: nothing is kept in memory.
+    private void Restart()
+    {
+        PlayerPrefs.Save();
+        UseDataFolder(Path.Combine(TestEnvironment.DataPath, "elsewhere"));
+        UseDataFolder(home);
+    }
+
+    // Points the saves at a folder and drops what memory holds: the PlayerPrefs cache (the stand-in reloads it when the
+    // folder changes), the SaveDataManager and UserNetworkSaveData singletons, and the engine's objects.
+    private static void UseDataFolder(string path)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", path);
+        PlayerPrefs.HasKey("");
+        foreach (Type t in new[] { typeof(SaveDataManager), typeof(UserNetworkSaveData) })
+            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Engine.Reset();
+    }
+
+    [Fact]
+    public void SettingsHeartsAndHighScoreSurviveARestart()
+    {
+        SaveDataManager save = SaveDataManager.Instance;
+        Assert.Equal(5, save.GetHeart());
+        Assert.Equal(0, save.GetStockHeart());
+        Assert.Equal(0, save.GetHighScores());
+        Assert.Equal(string.Empty, save.GetRecoveryTime());
+        Assert.Equal(0, save.GetBgmSetting());
+        Assert.Equal(0, save.GetSeSetting());
+        Assert.False(save.GetClearTutorialFlg());
+
+        save.SaveHeart(2);
+        save.SaveStockHeart(3);
+        save.SaveRecoveryTime("2026/12/18 11:45:00");
+        save.SaveHighScores(48210);
+        save.SaveBgm(1);
+        save.SaveSe(7);             // anything above 1 means OFF
+        save.SaveTutorial(true);
+        Restart();
+
+        save = SaveDataManager.Instance;
+        Assert.Equal(2, save.GetHeart());
+        Assert.Equal(3, save.GetStockHeart());
+        Assert.Equal("2026/12/18 11:45:00", save.GetRecoveryTime());
+        Assert.Equal(48210, save.GetHighScores());
+        Assert.Equal(1, save.GetBgmSetting());
+        Assert.Equal(1, save.GetSeSetting());
+        Assert.True(save.GetClearTutorialFlg());
+    }
+
+    [Fact]
+    public void NetworkDataIsWrittenAtOnceAndReadAfterARestart()
+    {
+        UserNetworkSaveData data = UserNetworkSaveData.GetInstance;
+        Assert.Equal(string.Empty, data.GetUserToken());
+        Assert.False(data.GetFirstStart());
+        Assert.False(data.GetGuestAgreementFlag());
+
+        data.SaveUserToken("token-5e1f");
+        data.SaveUserGameId("20261218113357ABCD");
+        data.SaveFirstStart(true);
+        data.SaveGuestAgreementFlag(1);
+        Assert.Contains("token-5e1f", File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json")));   // on disk before any quit
+        Restart();
+
+        data = UserNetworkSaveData.GetInstance;
+        Assert.Equal("token-5e1f", data.GetUserToken());
+        Assert.Equal("20261218113357ABCD", data.GetGameUserId());
+        Assert.True(data.GetFirstStart());
+        Assert.True(data.GetGuestAgreementFlag());
+    }
+
     [Fact]
     public void GameStatusIsSavedEncryptedAndReadBack()
     {
+        string file = Path.Combine(Application.persistentDataPath, "@Bookshelf", Define.File.Game);
         var status = new GameStatus();
+        status.Load();                      // no file yet: the default status, written at once
+        Assert.True(File.Exists(file));
+        Assert.Equal(new GameStatus().Coin, status.Coin);
+
         status.Coin = 1234;
         status.HaveItem03 = 2;
         status.Save();
-
-        string file = Path.Combine(UnityEngine.Application.persistentDataPath, "@Bookshelf", Define.File.Game);
         string stored = File.ReadAllText(file);
         Assert.DoesNotContain("Coin", stored);
+        Assert.DoesNotContain("<", stored);
+        Restart();
 
         var loaded = new GameStatus();
         loaded.Load();
         Assert.Equal(1234, loaded.Coin);
         Assert.Equal(2, loaded.HaveItem03);
+    }
+
+    [Fact]
+    public void PlayerStatusStartsNewbornAndKeepsItsGrowth()
+    {
+        var player = new PlayerStatus();
+        player.Load();                      // no file yet: the newborn of the growth table's first row
+        Assert.Equal(1, player.Level);
+        Assert.Equal(0, player.Experience);
+        Assert.Equal(Common.Cache.Tables.Growth[0].Health, player.Health);
+        Assert.True(new FileExtension().FileExists(Define.File.Player));
+
+        player.AddExperience(Common.Cache.Tables.Growth[0].Experience + 50);
+        player.LevelUp();
+        player.Holder.Item02 = 1;
+        player.Save();
+        Restart();
+
+        var loaded = new PlayerStatus();
+        loaded.Load();
+        Assert.Equal(2, loaded.Level);
+        Assert.Equal(50, loaded.Experience);
+        Assert.Equal(Common.Cache.Tables.Growth[1].Attack, loaded.Attack);
+        Assert.Equal(1, loaded.Holder.Item02);
+    }
+
+    [Fact]
+    public void InvitedListIsKeptInATextFileBesideTheDataFolder()
+    {
+        Assert.Equal(string.Empty, Common.Cache.ReadInvitedList());     // no file yet
+
+        Common.Cache.AddInvitedList("user.a");
+        Common.Cache.AddInvitedList("user.b");
+        Common.Cache.AddInvitedList("user.a");                          // already there
+        Common.Cache.AddInvitedList("");
+        Assert.Equal("user.a,user.b", File.ReadAllText(Path.Combine(home, Define.File.InvitedList)).Trim());
+        Restart();
+
+        Assert.Equal("user.a,user.b", Common.Cache.ReadInvitedList());
+        Common.Cache.ClearInvitedList();
+        Assert.Equal(string.Empty, Common.Cache.ReadInvitedList());
+        Common.Cache.AddInvitedList("user.c");
+        Assert.Equal("user.c", Common.Cache.ReadInvitedList());
     }
 }

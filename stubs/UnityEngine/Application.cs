@@ -10,7 +10,8 @@ public static class Application
     public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
     public static int targetFrameRate { get; set; } = -1;
 
-    // GAME_DATA_PATH, else $HOME/.game-standin; the folder is made on first use.
+    // GAME_DATA_PATH (else $HOME/.game-standin) is the app's folder; as on Android, persistentDataPath is its "files"
+    // folder, so what the game keeps beside it (FileManager's documents) stays inside too. Made on first use.
     public static string persistentDataPath
     {
         get
@@ -18,6 +19,7 @@ public static class Application
             string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
             if (string.IsNullOrEmpty(path))
                 path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-standin");
+            path = Path.Combine(path, "files");
             Directory.CreateDirectory(path);
             return path;
         }
@@ -33,6 +35,7 @@ public static class Application
         Console.WriteLine("[quit]");
         Engine.QuitRequested = true;
         Engine.SendApplicationQuit();
+        PlayerPrefs.Flush();
     }
 
     public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }

@@ -62,12 +62,14 @@ public class MonoBehaviour : Behaviour
     public Coroutine StartCoroutine(string methodName, object value)
     {
         MethodInfo m = Engine.FindMessage(GetType(), methodName, value);
-        if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+        if (m == null)
         {
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
-        return Coroutine.Start(this, (IEnumerator)Engine.Call(this, m, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
+        // A method that is no coroutine is just called, as Unity does.
+        object routine = Engine.Call(this, m, m.GetParameters().Length == 0 ? null : new[] { value });
+        return routine is IEnumerator e ? Coroutine.Start(this, e, methodName) : null;
     }
     // StopCoroutine(string) stops only coroutines started by name, as in Unity.
     public void StopCoroutine(string methodName) => Coroutine.Stop(c => c.m_Owner == this && c.m_MethodName == methodName);

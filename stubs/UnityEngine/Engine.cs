@@ -34,6 +34,7 @@ public static class Engine
         Time.Advance(deltaSeconds);
         RunStarts();
         Broadcast("Update", true);
+        Guard(WWW.AwaitPending);
         Coroutine.StepAll(false);
         RunInvokes();
         Broadcast("LateUpdate", true);

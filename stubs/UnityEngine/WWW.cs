@@ -28,7 +28,19 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            Task.Run(() => Send(url, postData, headers));
+            Task task = Task.Run(() => Send(url, postData, headers));
+            lock (s_Pending) s_Pending.Add(task);
+        }
+
+        // Frames run faster than real time: the engine lets the requests in flight come back before it steps the
+        // coroutines, so the game sees each answer one frame after it asked (each waited for at most 30 s).
+        private static readonly List<Task> s_Pending = new List<Task>();
+
+        internal static void AwaitPending()
+        {
+            Task[] pending;
+            lock (s_Pending) { pending = s_Pending.ToArray(); s_Pending.Clear(); }
+            foreach (Task task in pending) task.Wait(TimeSpan.FromSeconds(30));
         }
 
         public string url { get; private set; }
