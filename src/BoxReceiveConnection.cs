@@ -25,24 +25,12 @@ public class BoxReceiveConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				foreach (string id in GetParameter (parameter, Tag.IdArray).Split (',')) {
+				foreach (string id in DicSafeInput.Get (parameter, Tag.IdArray).Split (',')) {
 						if (id != string.Empty) {
 								form.AddField (Tag.IdArray, id);
 						}
 				}
 				string url = ConnectionManager.debugFlag ? URL.BoxReceive.Secondary : URL.BoxReceive.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
-		}
-
-		/// <summary>
-		/// パラメーターの値 (無ければ空文字).
-		/// </summary>
-		private static string GetParameter (Dictionary<string, string> parameter, string key)
-		{
-				string value;
-				if (parameter != null && parameter.TryGetValue (key, out value) && value != null) {
-						return value;
-				}
-				return string.Empty;
 		}
 }

@@ -27,20 +27,8 @@ public class ClearConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				form.AddField (Tag.Score, GetParameter (parameter, Tag.Score));
+				form.AddField (Tag.Score, DicSafeInput.Get (parameter, Tag.Score));
 				string url = ConnectionManager.debugFlag ? URL.Clear.Secondary : URL.Clear.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
-		}
-
-		/// <summary>
-		/// パラメーターの値 (無ければ空文字).
-		/// </summary>
-		private static string GetParameter (Dictionary<string, string> parameter, string key)
-		{
-				string value;
-				if (parameter != null && parameter.TryGetValue (key, out value) && value != null) {
-						return value;
-				}
-				return string.Empty;
 		}
 }

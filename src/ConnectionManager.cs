@@ -195,12 +195,7 @@ public class ConnectionManager : MonoBehaviour
 	// 画面のパラメーターの番号
 	private int GetIndex(string key)
 	{
-		string value;
-		if (parameter != null && parameter.TryGetValue(key, out value))
-		{
-			return DataMapper.TryParseToIntWithDefault(value, -1);
-		}
-		return -1;
+		return DataMapper.TryParseToIntWithDefault(DicSafeInput.Get(parameter, key), -1);
 	}
 
 	// 画面のパラメーター messageId のメッセージ

@@ -1,6 +1,7 @@
 /*
  * Puts a value into a screen's parameter dictionary without throwing: makes the dictionary when it
- * is null and overwrites a key that is already there.
+ * is null and overwrites a key that is already there; Get reads one back, an empty string when
+ * there is none.
  */
 using System.Collections.Generic;
 
@@ -14,5 +15,15 @@ public class DicSafeInput
 		}
 		dic[key] = value;
 		return dic;
+	}
+
+	public static string Get( Dictionary<string, string> dic, string key )
+	{
+		string value;
+		if ( dic != null && dic.TryGetValue( key, out value ) && value != null )
+		{
+			return value;
+		}
+		return string.Empty;
 	}
 }

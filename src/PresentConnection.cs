@@ -25,23 +25,11 @@ public class PresentConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				form.AddField (Tag.PresentGameUserID, GetParameter (parameter, Tag.PresentGameUserID));
-				if (GetParameter (parameter, Tag.PresentRequestID) != string.Empty) {
-						form.AddField (Tag.PresentRequestID, GetParameter (parameter, Tag.PresentRequestID));
+				form.AddField (Tag.PresentGameUserID, DicSafeInput.Get (parameter, Tag.PresentGameUserID));
+				if (DicSafeInput.Get (parameter, Tag.PresentRequestID) != string.Empty) {
+						form.AddField (Tag.PresentRequestID, DicSafeInput.Get (parameter, Tag.PresentRequestID));
 				}
 				string url = ConnectionManager.debugFlag ? URL.Present.Secondary : URL.Present.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
-		}
-
-		/// <summary>
-		/// パラメーターの値 (無ければ空文字).
-		/// </summary>
-		private static string GetParameter (Dictionary<string, string> parameter, string key)
-		{
-				string value;
-				if (parameter != null && parameter.TryGetValue (key, out value) && value != null) {
-						return value;
-				}
-				return string.Empty;
 		}
 }

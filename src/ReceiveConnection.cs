@@ -25,20 +25,8 @@ public class ReceiveConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				form.AddField (Tag.ID, GetParameter (parameter, Tag.ID));
+				form.AddField (Tag.ID, DicSafeInput.Get (parameter, Tag.ID));
 				string url = ConnectionManager.debugFlag ? URL.Receive.Secondary : URL.Receive.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
-		}
-
-		/// <summary>
-		/// パラメーターの値 (無ければ空文字).
-		/// </summary>
-		private static string GetParameter (Dictionary<string, string> parameter, string key)
-		{
-				string value;
-				if (parameter != null && parameter.TryGetValue (key, out value) && value != null) {
-						return value;
-				}
-				return string.Empty;
 		}
 }

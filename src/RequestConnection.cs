@@ -25,20 +25,8 @@ public class RequestConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				form.AddField (Tag.RequestGameUserID, GetParameter (parameter, Tag.RequestGameUserID));
+				form.AddField (Tag.RequestGameUserID, DicSafeInput.Get (parameter, Tag.RequestGameUserID));
 				string url = ConnectionManager.debugFlag ? URL.Request.Secondary : URL.Request.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
-		}
-
-		/// <summary>
-		/// パラメーターの値 (無ければ空文字).
-		/// </summary>
-		private static string GetParameter (Dictionary<string, string> parameter, string key)
-		{
-				string value;
-				if (parameter != null && parameter.TryGetValue (key, out value) && value != null) {
-						return value;
-				}
-				return string.Empty;
 		}
 }
