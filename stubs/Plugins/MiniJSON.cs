@@ -1,12 +1,7 @@
 // Stand-in for MiniJSON's Json class, handing on to System.Text.Json. Deserialize gives what MiniJSON gives:
 // Dictionary<string,object>, List<object>, string, long for integers, double for other numbers, bool, null;
 // invalid JSON gives null.
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
-using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace MiniJSON
@@ -65,72 +60,6 @@ namespace MiniJSON
 					return false;
 				default:
 					return null;
-			}
-		}
-
-		public static string Serialize(object obj)
-		{
-			using (var stream = new MemoryStream())
-			{
-				using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-				{
-					WriteValue(writer, obj);
-				}
-				return Encoding.UTF8.GetString(stream.ToArray());
-			}
-		}
-
-		private static void WriteValue(Utf8JsonWriter writer, object value)
-		{
-			switch (value)
-			{
-				case null:
-					writer.WriteNullValue();
-					break;
-				case string text:
-					writer.WriteStringValue(text);
-					break;
-				case char character:
-					writer.WriteStringValue(character.ToString());
-					break;
-				case bool flag:
-					writer.WriteBooleanValue(flag);
-					break;
-				case float single:
-					writer.WriteNumberValue(single);
-					break;
-				case double number:
-					writer.WriteNumberValue(number);
-					break;
-				case decimal money:
-					writer.WriteNumberValue(money);
-					break;
-				case sbyte or byte or short or ushort or int or uint or long:
-					writer.WriteNumberValue(System.Convert.ToInt64(value, CultureInfo.InvariantCulture));
-					break;
-				case ulong big:
-					writer.WriteNumberValue(big);
-					break;
-				case IDictionary dictionary:
-					writer.WriteStartObject();
-					foreach (DictionaryEntry entry in dictionary)
-					{
-						writer.WritePropertyName(entry.Key.ToString());
-						WriteValue(writer, entry.Value);
-					}
-					writer.WriteEndObject();
-					break;
-				case IEnumerable list:
-					writer.WriteStartArray();
-					foreach (object item in list)
-					{
-						WriteValue(writer, item);
-					}
-					writer.WriteEndArray();
-					break;
-				default:
-					writer.WriteStringValue(value.ToString());
-					break;
 			}
 		}
 	}
