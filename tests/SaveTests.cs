@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,31 +11,18 @@ public sealed class SaveTests : IDisposable
 
     public SaveTests()
     {
-        UseDataFolder(home);
+        TestEnvironment.UseDataFolder(home);
     }
 
     public void Dispose()
     {
-        UseDataFolder(TestEnvironment.DataPath);
+        TestEnvironment.UseDataFolder(TestEnvironment.DataPath);
     }
 
-    // The program quits (PlayerPrefs written, as HostConsole.Quit does) and starts again: nothing is kept in memory.
+    // The program quits and starts again: nothing is kept in memory.
     private void Restart()
     {
-        PlayerPrefs.Save();
-        UseDataFolder(Path.Combine(TestEnvironment.DataPath, "elsewhere"));
-        UseDataFolder(home);
-    }
-
-    // Points the saves at a folder and drops what memory holds: the PlayerPrefs cache (the stand-in reloads it when the
-    // folder changes), the SaveDataManager and UserNetworkSaveData singletons, and the engine's objects.
-    private static void UseDataFolder(string path)
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", path);
-        PlayerPrefs.HasKey("");
-        foreach (Type t in new[] { typeof(SaveDataManager), typeof(UserNetworkSaveData) })
-            t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Engine.Reset();
+        TestEnvironment.Restart(home);
     }
 
     [Fact]

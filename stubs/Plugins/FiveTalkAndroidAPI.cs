@@ -1,5 +1,6 @@
 // Stand-in for the Fivetalk sign-in bridge (Android plugin): Login makes a token (random 32 hex characters) and
-// holds it; GetTokenData returns the token of the last Login, or "" before any. Nothing is verified.
+// holds it; GetTokenData returns the token of the last Login, or "" before any. Nothing is verified. With the setting
+// FIVETALK_SIGNIN=cancel the player backs out of the sign-in, and no token comes back.
 using System;
 using UnityEngine;
 
@@ -9,7 +10,7 @@ public static class FiveTalkAndroidAPI
 
 	public static void Login()
 	{
-		token = Guid.NewGuid().ToString("N");
+		token = Environment.GetEnvironmentVariable("FIVETALK_SIGNIN") == "cancel" ? string.Empty : Guid.NewGuid().ToString("N");
 		Debug.Log("[fivetalk] login");
 	}
 
