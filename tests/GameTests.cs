@@ -164,6 +164,14 @@ public sealed class GameTests : IDisposable
     [Fact]
     public void G3_GameOverSpendsAHeartToContinueThenSavesTheResultAndLevelsUp()
     {
+        // a registered player: the game over sends the score to the server
+        var server = new ServerStandIn.GameServerStandIn();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
+        string registered = new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + server.Port + "/common/api/new/game.json",
+            new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { ["token"] = "" })).Result.Content.ReadAsStringAsync().Result;
+        string id = ((Dictionary<string, object>)MiniJSON.Json.Deserialize(registered))["game_user_id"].ToString();
+        UserNetworkSaveData.GetInstance.SaveUserGameId(id);
         SaveDataManager.Instance.SaveHeart(1);
         SaveDataManager.Instance.SaveHighScores(5);
         Common.Cache.Players.Load();
@@ -185,6 +193,8 @@ public sealed class GameTests : IDisposable
         Shoot(Main.Health);
         Assert.Equal(GameStateScript.StateKind.GameOver, GameStateScript.State);
         host.Execute("wait 1.5");
+        Assert.Contains("[server] clear " + id + " -> {\"success\":\"clear\"}", log.ToString());
+        server.Stop();
         Image[] shown = host.Find("continue_window/hearts").GetComponentsInChildren<Image>(true);
         Assert.Equal(new[] { true, false, false, false, false }, shown.Select(h => h.enabled));
         host.Execute("tap continue_yes");
