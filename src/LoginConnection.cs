@@ -27,11 +27,7 @@ public class LoginConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				string token = string.Empty;
-				if (parameter != null && parameter.ContainsKey (Tag.Token)) {
-						token = parameter [Tag.Token];
-				}
-				form.AddField (Tag.Token, token);
+				form.AddField (Tag.Token, DicSafeInput.Get (parameter, Tag.Token));
 				string url = ConnectionManager.debugFlag ? URL.Login.Secondary : URL.Login.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
 		}

@@ -26,11 +26,7 @@ public class NewUserConnection : ConnectionBase
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
 		{
 				WWWForm form = new WWWForm ();
-				string token = string.Empty;
-				if (parameter != null && parameter.ContainsKey (Tag.Token)) {
-						token = parameter [Tag.Token];
-				}
-				form.AddField (Tag.Token, token);
+				form.AddField (Tag.Token, DicSafeInput.Get (parameter, Tag.Token));
 				string url = ConnectionManager.debugFlag ? URL.NewUser.Secondary : URL.NewUser.Primary;
 				_mainConnection.Post (url, form, text => _callback (text, _kind));
 		}
