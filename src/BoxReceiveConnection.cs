@@ -5,20 +5,11 @@ using UnityEngine;
 /// <summary>
 /// メッセージボックスの一括受け取り通信 (id[] はカンマ区切りで渡す).
 /// </summary>
-public class BoxReceiveConnection : ConnectionBase
+public class BoxReceiveConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public BoxReceiveConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
-		}
-
-		public override void GetData ()
-		{
-				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), new Dictionary<string, string> ());
 		}
 
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
@@ -30,7 +21,6 @@ public class BoxReceiveConnection : ConnectionBase
 								form.AddField (Tag.IdArray, id);
 						}
 				}
-				string url = ConnectionManager.debugFlag ? URL.BoxReceive.Secondary : URL.BoxReceive.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.BoxReceive.Primary, URL.BoxReceive.Secondary, form);
 		}
 }

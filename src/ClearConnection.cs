@@ -5,15 +5,11 @@ using UnityEngine;
 /// <summary>
 /// ゲーム終了時のスコア送信通信 (GetData は今回のスコアを送る).
 /// </summary>
-public class ClearConnection : ConnectionBase
+public class ClearConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public ClearConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
 		}
 
 		public override void GetData ()
@@ -28,7 +24,6 @@ public class ClearConnection : ConnectionBase
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
 				form.AddField (Tag.Score, DicSafeInput.Get (parameter, Tag.Score));
-				string url = ConnectionManager.debugFlag ? URL.Clear.Secondary : URL.Clear.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.Clear.Primary, URL.Clear.Secondary, form);
 		}
 }

@@ -5,20 +5,11 @@ using UnityEngine;
 /// <summary>
 /// 起動時の設定 (ハート上限、回復時間など) の取得通信.
 /// </summary>
-public class FirstConnection : ConnectionBase
+public class FirstConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public FirstConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
-		}
-
-		public override void GetData ()
-		{
-				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), null);
 		}
 
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
@@ -32,7 +23,6 @@ public class FirstConnection : ConnectionBase
 				if (!string.IsNullOrEmpty (game_user_id)) {
 						form.AddField (Tag.GameUserID, game_user_id);
 				}
-				string url = ConnectionManager.debugFlag ? URL.First.Secondary : URL.First.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.First.Primary, URL.First.Secondary, form);
 		}
 }

@@ -5,15 +5,11 @@ using UnityEngine;
 /// <summary>
 /// ログイン通信.
 /// </summary>
-public class LoginConnection : ConnectionBase
+public class LoginConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public LoginConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
 		}
 
 		public override void GetData ()
@@ -28,7 +24,6 @@ public class LoginConnection : ConnectionBase
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
 				form.AddField (Tag.Token, DicSafeInput.Get (parameter, Tag.Token));
-				string url = ConnectionManager.debugFlag ? URL.Login.Secondary : URL.Login.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.Login.Primary, URL.Login.Secondary, form);
 		}
 }

@@ -5,27 +5,17 @@ using UnityEngine;
 /// <summary>
 /// メッセージボックスのリスト取得通信.
 /// </summary>
-public class MessageConnection : ConnectionBase
+public class MessageConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public MessageConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
-		}
-
-		public override void GetData ()
-		{
-				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), new Dictionary<string, string> ());
 		}
 
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				string url = ConnectionManager.debugFlag ? URL.Message.Secondary : URL.Message.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.Message.Primary, URL.Message.Secondary, form);
 		}
 }

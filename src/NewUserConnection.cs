@@ -5,15 +5,11 @@ using UnityEngine;
 /// <summary>
 /// 新規ユーザー登録通信 (トークンを送り、ゲームユーザーIDを受け取る).
 /// </summary>
-public class NewUserConnection : ConnectionBase
+public class NewUserConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public NewUserConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
 		}
 
 		public override void GetData ()
@@ -27,7 +23,6 @@ public class NewUserConnection : ConnectionBase
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.Token, DicSafeInput.Get (parameter, Tag.Token));
-				string url = ConnectionManager.debugFlag ? URL.NewUser.Secondary : URL.NewUser.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.NewUser.Primary, URL.NewUser.Secondary, form);
 		}
 }

@@ -5,20 +5,11 @@ using UnityEngine;
 /// <summary>
 /// 友達へのハートのプレゼント通信 (おねだりへの返事なら request_id 付き).
 /// </summary>
-public class PresentConnection : ConnectionBase
+public class PresentConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public PresentConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
-		}
-
-		public override void GetData ()
-		{
-				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), new Dictionary<string, string> ());
 		}
 
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
@@ -29,7 +20,6 @@ public class PresentConnection : ConnectionBase
 				if (DicSafeInput.Get (parameter, Tag.PresentRequestID) != string.Empty) {
 						form.AddField (Tag.PresentRequestID, DicSafeInput.Get (parameter, Tag.PresentRequestID));
 				}
-				string url = ConnectionManager.debugFlag ? URL.Present.Secondary : URL.Present.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.Present.Primary, URL.Present.Secondary, form);
 		}
 }

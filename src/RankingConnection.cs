@@ -5,27 +5,17 @@ using UnityEngine;
 /// <summary>
 /// 週間ランキング取得通信.
 /// </summary>
-public class RankingConnection : ConnectionBase
+public class RankingConnection : GameConnection
 {
-		private ConnectionManager.StateKind _kind;
-
 		public RankingConnection (MainConnection mainConnection, Action<string, ConnectionManager.StateKind> callback, ConnectionManager.StateKind kind)
+				: base (mainConnection, callback, kind)
 		{
-				_mainConnection = mainConnection;
-				_callback = callback;
-				_kind = kind;
-		}
-
-		public override void GetData ()
-		{
-				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), new Dictionary<string, string> ());
 		}
 
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
 		{
 				WWWForm form = new WWWForm ();
 				form.AddField (Tag.GameUserID, game_user_id);
-				string url = ConnectionManager.debugFlag ? URL.Ranking.Secondary : URL.Ranking.Primary;
-				_mainConnection.Post (url, form, text => _callback (text, _kind));
+				Post (URL.Ranking.Primary, URL.Ranking.Secondary, form);
 		}
 }
