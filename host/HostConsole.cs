@@ -1,5 +1,5 @@
 // The engine's part, as a device and its player would do it: loads a scene, runs frames and turns input lines into
-// touches, keys, pauses and OnGUI presses (the line format is in /work/shared/design.md, "The host's input lines").
+// touches, keys, pauses and OnGUI presses (the line format is in README.md, "Input lines").
 // Program reads the lines from stdin; tests drive the same class with the same lines.
 using System;
 using System.Collections;

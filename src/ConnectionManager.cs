@@ -187,6 +187,25 @@ public class ConnectionManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// 通信を送って (form が null なら GetData) 返答を待ち、返答にエラーが無ければ成功にする.
+	/// connection は answer.Receive に返答を返すもの.
+	/// </summary>
+	private IEnumerator Send(Answer answer, GameConnection connection, Dictionary<string, string> form, Result result)
+	{
+		if (form == null)
+		{
+			connection.GetData();
+		}
+		else
+		{
+			connection.SendData(GameUserId, form);
+		}
+		yield return StartCoroutine(Wait(answer));
+
+		result.success = answer.IsSuccess;
+	}
+
 	private string GameUserId
 	{
 		get { return UserNetworkSaveData.GetInstance.GetGameUserId(); }
@@ -217,10 +236,7 @@ public class ConnectionManager : MonoBehaviour
 	private IEnumerator Boot(StateKind kind, Result result)
 	{
 		Answer answer = new Answer();
-		new FirstConnection(_mainConnection, answer.Receive, kind).GetData();
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new FirstConnection(_mainConnection, answer.Receive, kind), null, result));
 		if (result.success)
 		{
 			ResultDataManager.GetInstances.SetFirstBootData(answer.Dictionary);
@@ -245,8 +261,7 @@ public class ConnectionManager : MonoBehaviour
 		if (!isNewUser)
 		{
 			Answer login = new Answer();
-			new LoginConnection(_mainConnection, login.Receive, kind).SendData(userNetworkData.GetGameUserId(), form);
-			yield return StartCoroutine(Wait(login));
+			yield return StartCoroutine(Send(login, new LoginConnection(_mainConnection, login.Receive, kind), form, result));
 
 			LoginDataMap loginData = new LoginDataMap(login.text);
 			if (!loginData.IsExist())
@@ -268,12 +283,11 @@ public class ConnectionManager : MonoBehaviour
 		if (isNewUser)
 		{
 			Answer newUser = new Answer();
-			new NewUserConnection(_mainConnection, newUser.Receive, kind).SendData(string.Empty, form);
-			yield return StartCoroutine(Wait(newUser));
+			yield return StartCoroutine(Send(newUser, new NewUserConnection(_mainConnection, newUser.Receive, kind), form, result));
 
 			Dictionary<string, object> dict = newUser.Dictionary;
 			string gameUserId = dict == null ? string.Empty : DataMapper.TryParseToStringIgnoreNull(dict, ConnectionBase.Tag.GameUserID);
-			if (!newUser.IsSuccess || gameUserId == string.Empty)
+			if (!result.success || gameUserId == string.Empty)
 			{
 				result.success = false;
 				yield break;
@@ -308,20 +322,7 @@ public class ConnectionManager : MonoBehaviour
 		yield return StartCoroutine(Wait(heart));
 		yield return StartCoroutine(Wait(list));
 
-		RankingDataMap rankingData = new RankingDataMap(ranking.text);
-		if (!rankingData.IsExist())
-		{
-			result.success = false;
-		}
-		else if (rankingData.Error != null)
-		{
-			result.success = rankingData.Error.Result == RankingDataMap.ErrorMap.Reason.NotFivetalkUser;
-			ResultDataManager.GetInstances.SetRankingData(null);
-		}
-		else
-		{
-			ResultDataManager.GetInstances.SetRankingData(rankingData);
-		}
+		SetRanking(ranking, result);
 
 		if (heart.IsSuccess)
 		{
@@ -343,6 +344,27 @@ public class ConnectionManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// ランキングの返答を ResultDataManager に入れる. 5トークユーザーでない (ゲスト) ならランキングは無し.
+	/// </summary>
+	private static void SetRanking(Answer ranking, Result result)
+	{
+		RankingDataMap rankingData = new RankingDataMap(ranking.text);
+		if (!rankingData.IsExist())
+		{
+			result.success = false;
+		}
+		else if (rankingData.Error != null)
+		{
+			result.success = rankingData.Error.Result == RankingDataMap.ErrorMap.Reason.NotFivetalkUser;
+			ResultDataManager.GetInstances.SetRankingData(null);
+		}
+		else
+		{
+			ResultDataManager.GetInstances.SetRankingData(rankingData);
+		}
+	}
+
+	/// <summary>
 	/// ランキングの友達にハートを送る.
 	/// </summary>
 	private IEnumerator RankingSent(StateKind kind, Result result)
@@ -360,10 +382,7 @@ public class ConnectionManager : MonoBehaviour
 		form[ConnectionBase.Tag.PresentGameUserID] = friend.game_user_id;
 
 		Answer answer = new Answer();
-		new PresentConnection(_mainConnection, answer.Receive, kind).SendData(GameUserId, form);
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new PresentConnection(_mainConnection, answer.Receive, kind), form, result));
 		if (result.success)
 		{
 			ResultDataManager.GetInstances.AddLastSendDate(friend.five_talk_user_id);
@@ -377,8 +396,7 @@ public class ConnectionManager : MonoBehaviour
 	private IEnumerator Fivetalk(StateKind kind, Result result)
 	{
 		Answer answer = new Answer();
-		new FivetalkConnection(_mainConnection, answer.Receive, kind).GetData();
-		yield return StartCoroutine(Wait(answer));
+		yield return StartCoroutine(Send(answer, new FivetalkConnection(_mainConnection, answer.Receive, kind), null, result));
 
 		FivetalkDataMap fivetalkData = new FivetalkDataMap(answer.text);
 		result.success = fivetalkData.IsExist() && fivetalkData.Error == null;
@@ -406,10 +424,7 @@ public class ConnectionManager : MonoBehaviour
 		form[ConnectionBase.Tag.RequestGameUserID] = friends[index].game_user_id;
 
 		Answer answer = new Answer();
-		new RequestConnection(_mainConnection, answer.Receive, kind).SendData(GameUserId, form);
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new RequestConnection(_mainConnection, answer.Receive, kind), form, result));
 	}
 
 	/// <summary>
@@ -422,8 +437,7 @@ public class ConnectionManager : MonoBehaviour
 		form[ConnectionBase.Tag.InvitationID] = fiveTalkUserId;
 
 		Answer answer = new Answer();
-		new InviteConnection(_mainConnection, answer.Receive, kind).SendData(GameUserId, form);
-		yield return StartCoroutine(Wait(answer));
+		yield return StartCoroutine(Send(answer, new InviteConnection(_mainConnection, answer.Receive, kind), form, result));
 
 		InviteListDataMap inviteData = new InviteListDataMap(answer.text);
 		result.success = inviteData.IsExist() && inviteData.Invitation != null;
@@ -457,10 +471,7 @@ public class ConnectionManager : MonoBehaviour
 	private IEnumerator MessageBox(StateKind kind, Result result)
 	{
 		Answer answer = new Answer();
-		new MessageConnection(_mainConnection, answer.Receive, kind).GetData();
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new MessageConnection(_mainConnection, answer.Receive, kind), null, result));
 		if (result.success)
 		{
 			ResultDataManager.GetInstances.SetMessageListData(answer.Dictionary);
@@ -485,10 +496,7 @@ public class ConnectionManager : MonoBehaviour
 		form[ConnectionBase.Tag.PresentRequestID] = message.listId;
 
 		Answer answer = new Answer();
-		new PresentConnection(_mainConnection, answer.Receive, kind).SendData(GameUserId, form);
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new PresentConnection(_mainConnection, answer.Receive, kind), form, result));
 	}
 
 	/// <summary>
@@ -507,10 +515,7 @@ public class ConnectionManager : MonoBehaviour
 		form[ConnectionBase.Tag.ID] = message.listId;
 
 		Answer answer = new Answer();
-		new ReceiveConnection(_mainConnection, answer.Receive, kind).SendData(GameUserId, form);
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new ReceiveConnection(_mainConnection, answer.Receive, kind), form, result));
 		if (result.success)
 		{
 			int heart = HeartReceiver.Instance.GetHeart(message);
@@ -550,10 +555,7 @@ public class ConnectionManager : MonoBehaviour
 		form[ConnectionBase.Tag.IdArray] = string.Join(",", ids.ToArray());
 
 		Answer answer = new Answer();
-		new BoxReceiveConnection(_mainConnection, answer.Receive, kind).SendData(GameUserId, form);
-		yield return StartCoroutine(Wait(answer));
-
-		result.success = answer.IsSuccess;
+		yield return StartCoroutine(Send(answer, new BoxReceiveConnection(_mainConnection, answer.Receive, kind), form, result));
 		if (result.success)
 		{
 			HeartReceiver.Instance.ReceiveAllHeart(list);
@@ -564,13 +566,21 @@ public class ConnectionManager : MonoBehaviour
 
 	#region ゲーム終了
 
+	/// <summary>
+	/// スコアを送り、メニューに戻った時のホームが新しいスコアを出すようにランキングも取り直す.
+	/// </summary>
 	private IEnumerator GameClear(StateKind kind, Result result)
 	{
 		Answer answer = new Answer();
-		new ClearConnection(_mainConnection, answer.Receive, kind).GetData();
-		yield return StartCoroutine(Wait(answer));
+		yield return StartCoroutine(Send(answer, new ClearConnection(_mainConnection, answer.Receive, kind), null, result));
+		if (!result.success)
+		{
+			yield break;
+		}
 
-		result.success = answer.IsSuccess;
+		Answer ranking = new Answer();
+		yield return StartCoroutine(Send(ranking, new RankingConnection(_mainConnection, ranking.Receive, kind), null, result));
+		SetRanking(ranking, result);
 	}
 
 	#endregion

@@ -28,17 +28,11 @@ public class FeverIconScript : MonoBehaviour
     public GameObject Effect;
 
     /// <summary>
-    /// フィーバー中かどうか.
-    /// </summary>
-    public bool IsFever;
-
-    /// <summary>
     /// フィーバー表示を切り替えます.
     /// </summary>
     /// <param name="aFever">フィーバー中かどうか.</param>
     public void Fever(bool aFever)
     {
-        IsFever = aFever;
         Icon.sprite = aFever ? FeverSprite : NormalSprite;
         if (Effect != null)
         {

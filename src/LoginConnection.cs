@@ -12,13 +12,6 @@ public class LoginConnection : GameConnection
 		{
 		}
 
-		public override void GetData ()
-		{
-				Dictionary<string, string> parameter = new Dictionary<string, string> ();
-				parameter [Tag.Token] = UserNetworkSaveData.GetInstance.GetUserToken ();
-				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), parameter);
-		}
-
 		public override void SendData (string game_user_id, Dictionary<string, string> parameter)
 		{
 				WWWForm form = new WWWForm ();

@@ -1,15 +1,14 @@
 /*
  * The player's login status: "login" (signed in with Fivetalk), "guest" (guest play) or none.
- * The status is kept in PlayerPrefs, so a player who logged in lands on the ranking after a
- * restart. A Fivetalk login counts only with a saved token, and a guest only once the guest has
- * accepted the terms of use (UserNetworkSaveData).
+ * The status is kept for this run of the app only: every start begins at the title, and a return
+ * from the game scene goes straight to the home. A Fivetalk login counts only with a saved token,
+ * and a guest only once the guest has accepted the terms of use (UserNetworkSaveData).
  */
-using UnityEngine;
 
 public class LoginController
 {
-	//ログイン状態
-	const string fileLoginStatus = "InvaderLoginStatus";
+	//ログイン状態 (アプリを起動している間だけ)
+	private string userStatus = string.Empty;
 
 	const string STATUS_LOGIN = "login";
 	const string STATUS_GUEST = "guest";
@@ -31,13 +30,12 @@ public class LoginController
 	public void SetUserStatus (string status)
 	{
 		Log.D ("SetUserStatus:" + status);
-		PlayerPrefs.SetString (fileLoginStatus, status ?? string.Empty);
-		PlayerPrefs.Save ();
+		userStatus = status ?? string.Empty;
 	}
 
 	private string GetUserStatus ()
 	{
-		return PlayerPrefs.GetString (fileLoginStatus, string.Empty);
+		return userStatus;
 	}
 
 	//Fivetalkでログインしている

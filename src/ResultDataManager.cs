@@ -64,11 +64,6 @@ public class ResultDataManager
 		firstBootData = data;
 	}
 
-	public FirstBootData GetFirstBootData()
-	{
-		return firstBootData;
-	}
-
 	#endregion
 
 	#region ランキング

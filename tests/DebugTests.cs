@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// D5: the debug behaviours placed in the game scene from their views (Prefabs/Debug/*), the scene references set as in
+// The debug behaviours placed in the game scene from their views (Prefabs/Debug/*), the scene references set as in
 // the inspector, and driven by the host's lines.
 [Collection("engine")]
 public sealed class DebugTests : IDisposable

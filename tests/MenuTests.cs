@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using State = UIMenu.State;
 
-// M1-M15: the menu scene "UIMenu2" as a player uses it (HostConsole with the server stand-in running, taps on the buttons
+// The menu scene "UIMenu2" as a player uses it (HostConsole with the server stand-in running, taps on the buttons
 // each screen adds): the screen that follows (UIMenuController.menuCursor, objects shown) and what was saved or sent (the
 // saves; the server's "[server] ACTION GAME_USER_ID -> ANSWER" lines). Each test is a fresh install in its own folder.
 [Collection("engine")]
@@ -150,7 +150,7 @@ public sealed class MenuTests : IDisposable
         return NetworkData.GetGameUserId();
     }
 
-    // ---- M1, M2, M15: title, guest, terms, errors ----
+    // ---- title, guest, terms, errors ----
 
     [Fact]
     public void GuestIsWarnedAndAcceptsTheTermsOnceThenAFailedConnectionLeadsBackToTheTitle()
@@ -206,13 +206,15 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(id, NetworkData.GetGameUserId());
     }
 
-    // ---- M1, M13: a registered player's title, the recommend ad, the back key ----
+    // ---- a registered player's title, the recommend ad, the back key ----
 
     [Fact]
     public void RegisteredPlayerLogsInFromTheirTitleWithTheRecommendAdAndTheBackKeyQuits()
     {
-        NetworkData.SaveUserToken("token-" + Guid.NewGuid().ToString("N"));
-        NetworkData.SaveUserGameId("20261218000000ABCDEFGH");
+        // a player who logged in once starts the app again: their own title, not the home
+        string id = StartWithFivetalk();
+        host.Quit();
+        TestEnvironment.Restart(home);
         host.Start();
         Assert.Equal(State.TITLE_MENU, Screen);
         Assert.True(Shown("UI__title_1(Clone)"));
@@ -221,6 +223,8 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(State.TITLE_MENU, Tap("Root/btn_2", 0f));
         Assert.Contains("[ad] interstitial", Printed());
         Assert.Equal(State.RANKING_MENU, Tap("Root/btn_0"));
+        Assert.Contains("[server] login " + id + " -> {\"success\":\"login\"}", Printed());
+        Assert.Equal(id, NetworkData.GetGameUserId());
         Assert.True(LoginController.GetInstances().IsLogin());
         Assert.Equal("Player02", NameOf(Entry("rank_1")));
 
@@ -229,7 +233,7 @@ public sealed class MenuTests : IDisposable
         Assert.True(Engine.QuitRequested);
     }
 
-    // ---- M3, M4: Fivetalk sign-in and the home ranking ----
+    // ---- Fivetalk sign-in and the home ranking ----
 
     [Fact]
     public void FivetalkSignInSavesTheTokenOnResumeAndTheHomeRankingShowsTheFriends()
@@ -292,7 +296,7 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(State.INVITE_LIST, Tap("btn_3"));
     }
 
-    // ---- M5, M6: hearts to and from friends ----
+    // ---- hearts to and from friends ----
 
     [Fact]
     public void HeartToARankedFriendIsConfirmedSentAndNotOfferedAgainToday()
@@ -329,7 +333,7 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(State.RANKING_MENU, Tap("back"));
     }
 
-    // ---- M7, M8: invitations and the message box ----
+    // ---- invitations and the message box ----
 
     [Fact]
     public void InvitationIsListedRewardedAndRefusedTheSecondTime()
@@ -415,7 +419,7 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(State.RANKING_MENU, Tap("back"));
     }
 
-    // ---- M9, M10, M14: settings, pages, sound ----
+    // ---- settings, pages, sound ----
 
     [Fact]
     public void SettingsPagesShowTheirTextsAndHowToPlayPagesGoForwardAndBack()
@@ -473,11 +477,13 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(State.RANKING_MENU, Tap("back"));
         Assert.DoesNotContain("[sound] se_", Printed());
 
-        // the next start: the menu music is silent, no button sounds, the switches show off; music on again
+        // the next start, through the title's guest button: the menu music is silent, no button sounds, the switches show
+        // off; music on again
         host.Quit();
         TestEnvironment.Restart(home);
         host.Start();
-        Assert.Equal(State.RANKING_MENU, Screen);
+        Assert.Equal(State.TITLE_MENU, Screen);
+        Assert.Equal(State.RANKING_MENU, Tap("btn_1"));
         Assert.Equal("quasano_BGM_menu", Bgm.clip.name);
         Assert.Equal(0f, Bgm.volume);
         Assert.Equal(State.SETTING, Tap("btn_5"));
@@ -489,7 +495,7 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(0, Save.GetBgmSetting());
     }
 
-    // ---- M10, M11, M12: item select, tutorial, start; no heart ----
+    // ---- item select, tutorial, start; no heart ----
 
     [Fact]
     public void ItemsAreBoughtAndRefundedAndTheFirstStartGoesThroughTheTutorialToTheGame()
@@ -565,7 +571,7 @@ public sealed class MenuTests : IDisposable
         Assert.Equal("UIMenu2", Application.loadedLevelName);
     }
 
-    // ---- M12: hearts over time in the header ----
+    // ---- hearts over time in the header ----
 
     [Fact]
     public void HeartsComeBackEveryFifteenMinutesWithTheStockFirstAndTheHeaderShowsThem()

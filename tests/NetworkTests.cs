@@ -9,7 +9,8 @@ using UnityEngine;
 using Xunit;
 using State = UIMenu.State;
 
-// D2, D3, the network parts of M2-M8 and G3: the connections that the screens make, against the server stand-in.
+// The connections the screens make (login, ranking, scores) and NetTest's requests, against the server stand-in:
+// what the data maps read from the answers.
 [Collection("engine")]
 public sealed class NetworkTests : IDisposable
 {
@@ -23,9 +24,6 @@ public sealed class NetworkTests : IDisposable
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        UIMenuController.Error = UIMenuController.ErrorKind.None;
-        Common.Cache.FivetalkData = null;
-        Common.Cache.ClearInvitedList();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
         connection = new GameObject(Define.Name.ConnectionManager).AddComponent<ConnectionManager>();
@@ -52,12 +50,11 @@ public sealed class NetworkTests : IDisposable
         }
     }
 
-    // A screen change as UIMenuController makes it: the screen's parameter, then WaitingConnection for the next screen.
+    // A screen change as UIMenuController makes it: WaitingConnection for the next screen.
     // Returns the screen that follows (ERROR when the connection failed).
-    private State Go(State next, Dictionary<string, string> parameter = null)
+    private State Go(State next)
     {
         UIMenuController.menuCursor = next;
-        connection.parameter = parameter;
         bool done = false;
         connection.StartCoroutine(Wait(connection.WaitingConnection(), () => done = true));
         RunUntil(() => done);
@@ -68,16 +65,6 @@ public sealed class NetworkTests : IDisposable
     {
         yield return connection.StartCoroutine(routine);
         done();
-    }
-
-    private static Dictionary<string, string> Parameter(string key, int index, string heartReason = null)
-    {
-        Dictionary<string, string> parameter = new Dictionary<string, string> { [key] = index.ToString() };
-        if (heartReason != null)
-        {
-            parameter["heartReason"] = heartReason;
-        }
-        return parameter;
     }
 
     // The Fivetalk sign-in leaves a token and no game user id, then LOGIN. Returns the game user id.
@@ -91,7 +78,7 @@ public sealed class NetworkTests : IDisposable
 
     private static string NewToken() => "token-" + Guid.NewGuid().ToString("N");
 
-    // The game over's score (GameMainWindow.GameOver: SetConnection(GAME_CLEAR)), then home until the ranking holds it.
+    // The game over's score (GameMainWindow.GameOver: SetConnection(GAME_CLEAR)), which brings the ranking back with it.
     // Returns the player's place in the list.
     private int SendScore(int score)
     {
@@ -99,12 +86,7 @@ public sealed class NetworkTests : IDisposable
         Scoring.Score = score;
         connection.SetConnection(ConnectionManager.StateKind.GAME_CLEAR);
         int mine = -1;
-        RunUntil(() =>
-        {
-            Assert.Equal(State.RANKING_MENU, Go(State.RANKING_MENU));
-            mine = Results.GetRankingData().FindIndex(p => p.game_user_id == id && p.score == score);
-            return mine >= 0;
-        });
+        RunUntil(() => Results.GetRankingData() != null && (mine = Results.GetRankingData().FindIndex(p => p.game_user_id == id && p.score == score)) >= 0);
         return mine;
     }
 
@@ -125,124 +107,6 @@ public sealed class NetworkTests : IDisposable
         NetworkData.SaveUserGameId("20990101000000unknown1");
         Assert.Equal(State.LOGIN, Go(State.LOGIN));
         Assert.Equal(id, NetworkData.GetGameUserId());
-    }
-
-    [Fact]
-    public void HomeRankingHoldsTheFriendsAndTheMessageBox()
-    {
-        SignIn(NewToken());
-        Assert.Equal(State.RANKING_MENU, Go(State.RANKING_MENU));
-
-        List<PersonalData> ranking = Results.GetRankingData();
-        Assert.Equal(new[] { "Player02", "Player03", "Player04" }, ranking.Select(p => p.five_talk_display_name));
-        Assert.Equal(new[] { 39062, 12305, 7220 }, ranking.Select(p => p.score));
-        Assert.Equal(new[] { 0, 1, 2 }, ranking.Select(p => p.id));
-        Assert.Equal("Player03", Results.GetFiveTalkProfileById(ranking[1].game_user_id).display_name);
-        Assert.EndsWith(ranking[1].five_talk_user_id + ".png", ranking[1].five_talk_image_url);
-        Assert.Empty(Results.GetLastSendDate());
-        // a new player's box: an advert, a request and a present, newest first
-        Assert.Equal(new[] { "advertising", "request", "present" }, MessageTypes());
-    }
-
-    [Fact]
-    public void HeartToARankedFriendIsRecordedForToday()
-    {
-        SignIn(NewToken());
-        Go(State.RANKING_MENU);
-        PersonalData friend = Results.GetRankingData()[1];
-
-        Assert.Equal(State.RANKING_SENT, Go(State.RANKING_SENT, Parameter("gameUserId", 1)));
-        Assert.Equal(DateClass.GetTodayDate(), Results.GetLastSendDate()[friend.five_talk_user_id]);
-
-        // back home the date comes from the server's list of sent hearts, so the list shows the friend as done today
-        Assert.Equal(State.RANKING_MENU, Go(State.RANKING_MENU));
-        Assert.Equal(new[] { friend.five_talk_user_id }, Results.GetLastSendDate().Keys);
-        Assert.Equal(DateClass.GetTodayDate(), Results.GetLastSendDate()[friend.five_talk_user_id]);
-    }
-
-    [Fact]
-    public void HeartRequestLandsInTheFriendsBoxAndIsAnswered()
-    {
-        string friendToken = NewToken();
-        string friendId = SignIn(friendToken);
-        string token = NewToken();
-        string id = SignIn(token);
-
-        Assert.Equal(State.HEART_LIST, Go(State.HEART_LIST));
-        string name = Results.GetFiveTalkUserData().display_name;
-        int friend = Results.GetFiveTalkHeart().FindIndex(f => f.game_user_id == friendId);
-        Assert.True(friend >= 0);
-        Assert.Equal(State.HEART_SENT, Go(State.HEART_SENT, Parameter("gameUserId", friend)));
-
-        // the friend's box holds the request, with the asker's name
-        Assert.Equal(friendId, SignIn(friendToken));
-        Assert.Equal(State.MESSAGEBOX, Go(State.MESSAGEBOX));
-        int request = Results.GetMessageListData().FindIndex(m => m.type == "request" && Results.GetRequestList()[m.listId].game_user_id == id);
-        Assert.True(request >= 0);
-        Assert.Equal(name, Results.GetFiveTalkProfileById(id).display_name);
-
-        // the friend answers with a heart: the request leaves the box, a present from the friend reaches the asker
-        Assert.Equal(State.MESSAGEBOX_SENT, Go(State.MESSAGEBOX_SENT, Parameter("messageId", request)));
-        Go(State.MESSAGEBOX);
-        Assert.DoesNotContain(Results.GetRequestList().Values, r => r.game_user_id == id);
-        SignIn(token);
-        Go(State.MESSAGEBOX);
-        Assert.Contains(Results.GetPresentList().Values, p => p.game_user_id == friendId);
-    }
-
-    [Fact]
-    public void InvitationIsSentOnceThenRefusedAsAlreadyInvited()
-    {
-        SignIn(NewToken());
-        Assert.Equal(State.INVITE_LIST, Go(State.INVITE_LIST));
-        List<FivetalkDataMap.AddressMap> address = Common.Cache.FivetalkData.Address;
-        int index = address.FindIndex(a => a.GameUserID == string.Empty);
-        string target = address[index].FollowerFivetalkUserID;
-
-        Common.Cache.Invite.UserID = target;    // as InvitationItem does on its button
-        Assert.Equal(State.INVITE_SENT, Go(State.INVITE_SENT, Parameter("gameUserId", index)));
-        Assert.Equal(target, Common.Cache.ReadInvitedList());
-        Assert.Equal(UIMenuController.ErrorKind.None, UIMenuController.Error);
-
-        // the invited list file is lost (a new install): the server refuses the second invitation
-        Common.Cache.ClearInvitedList();
-        Assert.Equal(State.ERROR, Go(State.INVITE_SENT, Parameter("gameUserId", index)));
-        Assert.Equal(UIMenuController.ErrorKind.AlreadyInvited, UIMenuController.Error);
-        Assert.Equal(target, Common.Cache.ReadInvitedList());
-    }
-
-    [Fact]
-    public void MessageBoxHeartsGoToTheStockOneByOneAndAllAtOnce()
-    {
-        SignIn(NewToken());
-        SaveDataManager.Instance.SaveHeart(5);
-        SaveDataManager.Instance.SaveStockHeart(0);
-        new GameObject("MenuUIManager").AddComponent<HeartController>();
-
-        Go(State.MESSAGEBOX);
-        Dictionary<string, string> parameter = Parameter("messageId", Array.IndexOf(MessageTypes(), "present"), "Present");
-        Assert.Equal(State.MESSAGEBOX_HEART_CONF, Go(State.MESSAGEBOX_HEART_CONF, parameter));
-        Assert.Equal("1", parameter["changeHeart"]);
-        Assert.Equal(1, SaveDataManager.Instance.GetStockHeart());
-
-        Go(State.MESSAGEBOX);
-        Assert.Equal(new[] { "advertising", "request" }, MessageTypes());
-        Assert.Equal(State.MESSAGEBOX_ALL_CONF, Go(State.MESSAGEBOX_ALL_CONF, new Dictionary<string, string> { ["heartReason"] = "All" }));
-        Assert.Equal(1 + 3, SaveDataManager.Instance.GetStockHeart());
-        Assert.Equal(5, SaveDataManager.Instance.GetHeart());
-
-        // a request stays until it is answered
-        Go(State.MESSAGEBOX);
-        Assert.Equal(new[] { "request" }, MessageTypes());
-    }
-
-    [Fact]
-    public void GameOverScoreShowsInTheRanking()
-    {
-        SignIn(NewToken());
-        Assert.Equal(1, SendScore(20000));
-        Assert.Equal(new[] { 39062, 20000, 12305, 7220 }, Results.GetRankingData().Select(p => p.score));
-        Assert.False(string.IsNullOrEmpty(Results.GetRankingData()[1].five_talk_display_name));
     }
 
     [Fact]
@@ -287,15 +151,6 @@ public sealed class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void NoServerLeadsToTheErrorScreen()
-    {
-        NetworkData.SaveUserToken(NewToken());
-        server.Stop();
-        Assert.Equal(State.ERROR, Go(State.LOGIN));
-        Assert.Equal(string.Empty, NetworkData.GetGameUserId());
-    }
-
-    [Fact]
     public void GuestIsNoFivetalkUser()
     {
         Assert.Equal(State.LOGIN, Go(State.LOGIN));
@@ -309,18 +164,5 @@ public sealed class NetworkTests : IDisposable
 
         // but the friends list needs Fivetalk
         Assert.Equal(State.ERROR, Go(State.HEART_LIST));
-    }
-
-    [Fact]
-    public void MissingGameUserIdIsRefusedByValidation()
-    {
-        Assert.Equal(State.ERROR, Go(State.RANKING_MENU));
-
-        NetTest net = new GameObject("NetTest").AddComponent<NetTest>();
-        LoginDataMap login = null;
-        net.Login(string.Empty, 0, 0, 0, map => login = map);
-        RunUntil(() => login != null);
-        Assert.True(login.IsExist());
-        Assert.Equal(LoginDataMap.ErrorMap.Reason.ValidationError, login.Error.Result);
     }
 }

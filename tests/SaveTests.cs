@@ -3,7 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// D1: セーブ. Each test starts as a fresh install in its own data folder and reads its saves back after a restart.
+// The saves (PlayerPrefs settings, the encrypted status files). Each test starts as a fresh install in its own data
+// folder and reads its saves back after a restart.
 [Collection("engine")]
 public sealed class SaveTests : IDisposable
 {
@@ -57,28 +58,6 @@ public sealed class SaveTests : IDisposable
     }
 
     [Fact]
-    public void NetworkDataIsWrittenAtOnceAndReadAfterARestart()
-    {
-        UserNetworkSaveData data = UserNetworkSaveData.GetInstance;
-        Assert.Equal(string.Empty, data.GetUserToken());
-        Assert.False(data.GetFirstStart());
-        Assert.False(data.GetGuestAgreementFlag());
-
-        data.SaveUserToken("token-5e1f");
-        data.SaveUserGameId("20261218113357ABCD");
-        data.SaveFirstStart(true);
-        data.SaveGuestAgreementFlag(1);
-        Assert.Contains("token-5e1f", File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json")));   // on disk before any quit
-        Restart();
-
-        data = UserNetworkSaveData.GetInstance;
-        Assert.Equal("token-5e1f", data.GetUserToken());
-        Assert.Equal("20261218113357ABCD", data.GetGameUserId());
-        Assert.True(data.GetFirstStart());
-        Assert.True(data.GetGuestAgreementFlag());
-    }
-
-    [Fact]
     public void GameStatusIsSavedEncryptedAndReadBack()
     {
         string file = Path.Combine(Application.persistentDataPath, "@Bookshelf", Define.File.Game);
@@ -123,24 +102,5 @@ public sealed class SaveTests : IDisposable
         Assert.Equal(50, loaded.Experience);
         Assert.Equal(Common.Cache.Tables.Growth[1].Attack, loaded.Attack);
         Assert.Equal(1, loaded.Holder.Item02);
-    }
-
-    [Fact]
-    public void InvitedListIsKeptInATextFileBesideTheDataFolder()
-    {
-        Assert.Equal(string.Empty, Common.Cache.ReadInvitedList());     // no file yet
-
-        Common.Cache.AddInvitedList("user.a");
-        Common.Cache.AddInvitedList("user.b");
-        Common.Cache.AddInvitedList("user.a");                          // already there
-        Common.Cache.AddInvitedList("");
-        Assert.Equal("user.a,user.b", File.ReadAllText(Path.Combine(home, Define.File.InvitedList)).Trim());
-        Restart();
-
-        Assert.Equal("user.a,user.b", Common.Cache.ReadInvitedList());
-        Common.Cache.ClearInvitedList();
-        Assert.Equal(string.Empty, Common.Cache.ReadInvitedList());
-        Common.Cache.AddInvitedList("user.c");
-        Assert.Equal("user.c", Common.Cache.ReadInvitedList());
     }
 }

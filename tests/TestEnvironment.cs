@@ -17,12 +17,12 @@ static class TestEnvironment
     }
 
     // Points the saves at a folder and drops what memory holds: the PlayerPrefs cache (the stand-in reloads it when the
-    // folder changes), the SaveDataManager and UserNetworkSaveData singletons, and the engine's objects.
+    // folder changes), the singletons (saves, login status, server answers), and the engine's objects.
     public static void UseDataFolder(string path)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", path);
         PlayerPrefs.HasKey("");
-        foreach (Type t in new[] { typeof(SaveDataManager), typeof(UserNetworkSaveData) })
+        foreach (Type t in new[] { typeof(SaveDataManager), typeof(UserNetworkSaveData), typeof(LoginController), typeof(ResultDataManager), typeof(HeartReceiver) })
             t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Engine.Reset();
     }
