@@ -15,7 +15,7 @@ public class ClearConnection : GameConnection
 		public override void GetData ()
 		{
 				Dictionary<string, string> parameter = new Dictionary<string, string> ();
-				parameter [Tag.Score] = Scoring.Score.ToString ();
+				parameter [Tag.Score] = GameResultWindow.PlayScore ().ToString ();
 				SendData (UserNetworkSaveData.GetInstance.GetGameUserId (), parameter);
 		}
 

@@ -15,12 +15,20 @@ public class GameResultWindow : WindowBase
     public Text Experience;
     public GameObject NewRecord;
 
+    /// <summary>
+    /// 今回のスコア (アイテム02 で2倍). 表示、ハイスコア、サーバー送信 (ClearConnection) で同じ値.
+    /// </summary>
+    public static int PlayScore()
+    {
+        return Common.Cache.Players.Holder.Item02 > 0 ? Scoring.Score * 2 : Scoring.Score;
+    }
+
     private void Start()
     {
         SaveDataManager saveDataManager = SaveDataManager.Instance;
 
         // ハイスコア
-        int score = Scoring.Score;
+        int score = PlayScore();
         bool isNewRecord = score > saveDataManager.GetHighScores();
         if (isNewRecord)
         {
@@ -34,21 +42,22 @@ public class GameResultWindow : WindowBase
         }
         PlayerPrefs.Save();
 
-        // コイン
+        // コイン (アイテム03 で2倍)
+        int coin = Common.Cache.Players.Holder.Item03 > 0 ? Scoring.Coin * 2 : Scoring.Coin;
         Common.Cache.Game.Load();
-        Common.Cache.Game.ChangeCoin(Scoring.Coin);
+        Common.Cache.Game.ChangeCoin(coin);
         Common.Cache.Game.Save();
 
-        // 経験値 (スコアの分だけ)
+        // 経験値 (スコアの分だけ、アイテム01 で2倍、アイテム07 で3倍)
         Common.Cache.Players.Load();
         int experienceBefore = Common.Cache.Players.Experience;
-        Common.Cache.Players.AddExperience(score);
+        Common.Cache.Players.AddExperience(score * (Common.Cache.Players.Holder.Item01 > 0 ? 2 : 1) * (Common.Cache.Players.Holder.Item07 > 0 ? 3 : 1));
         Common.Cache.Players.Save();
         int experienceAfter = Common.Cache.Players.Experience;
 
         Score.text = score.ToString();
         HighScore.text = saveDataManager.GetHighScores().ToString();
-        Coin.text = Scoring.Coin.ToString();
+        Coin.text = coin.ToString();
         Experience.text = "経験値 + " + (experienceAfter - experienceBefore);
         if (NewRecord != null)
         {

@@ -433,6 +433,7 @@ public class ItemSelectDialogScreen : UIMenu
 
 				Common.Cache.Players.Copy (setdata);
 				Common.Cache.Players.Save ();
+				Common.Cache.Game.Save ();
 		}
 		
 }

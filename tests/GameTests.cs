@@ -162,20 +162,24 @@ public sealed class GameTests : IDisposable
     }
 
     [Fact]
-    public void G3_GameOverSpendsAHeartToContinueThenSavesTheResultAndLevelsUp()
+    public void G3_GameOverSpendsAHeartToContinueThenSavesTheResultWithTheItemsTakenAndLevelsUp()
     {
-        // a registered player: the game over sends the score to the server
+        // a registered player: the game over sends the score to the server, where the ranking shows it
         var server = new ServerStandIn.GameServerStandIn();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
-        string registered = new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + server.Port + "/common/api/new/game.json",
-            new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { ["token"] = "" })).Result.Content.ReadAsStringAsync().Result;
-        string id = ((Dictionary<string, object>)MiniJSON.Json.Deserialize(registered))["game_user_id"].ToString();
+        Func<string, string, Dictionary<string, object>> post = (action, field) => (Dictionary<string, object>)MiniJSON.Json.Deserialize(
+            new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + server.Port + "/common/api/" + action + "/game.json",
+            new System.Net.Http.StringContent(field, null, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result);
+        string id = post("new", "token=t")["game_user_id"].ToString();
         UserNetworkSaveData.GetInstance.SaveUserGameId(id);
         SaveDataManager.Instance.SaveHeart(1);
         SaveDataManager.Instance.SaveHighScores(5);
         Common.Cache.Players.Load();
         Common.Cache.Players.Experience = 990;
+        Common.Cache.Players.Holder.Item01 = 1;   // taken into the play: experience, score and coins twice
+        Common.Cache.Players.Holder.Item02 = 1;
+        Common.Cache.Players.Holder.Item03 = 1;
         Common.Cache.Players.Save();
         Common.Cache.Game.Load();
         Common.Cache.Game.Coin = 100;
@@ -194,6 +198,7 @@ public sealed class GameTests : IDisposable
         Assert.Equal(GameStateScript.StateKind.GameOver, GameStateScript.State);
         host.Execute("wait 1.5");
         Assert.Contains("[server] clear " + id + " -> {\"success\":\"clear\"}", log.ToString());
+        Assert.Equal((Scoring.Score * 2).ToString(), ((Dictionary<string, object>)post("ranking", "game_user_id=" + id)["my_ranking_score"])["score"]);
         server.Stop();
         Image[] shown = host.Find("continue_window/hearts").GetComponentsInChildren<Image>(true);
         Assert.Equal(new[] { true, false, false, false, false }, shown.Select(h => h.enabled));
@@ -207,17 +212,18 @@ public sealed class GameTests : IDisposable
         Shoot(Main.Health);
         host.Execute("wait 1.5");
         Assert.Null(host.Find("continue_window"));
-        int score = Scoring.Score;
+        int score = Scoring.Score * 2;
         Assert.Equal(score.ToString(), host.Find("result_score").GetComponent<Text>().text);
+        Assert.Equal((Scoring.Coin * 2).ToString(), host.Find("result_coin").GetComponent<Text>().text);
         Assert.Equal(score, PlayerPrefs.GetInt("InvaderHighScores"));
         Assert.NotNull(host.Find("result_new_record"));
         Assert.Equal(Scoring.getHeart, PlayerPrefs.GetInt("InvaderStockHeart"));
         var game = new GameStatus();
         game.Load();
-        Assert.Equal(100 + Scoring.Coin, game.Coin);
+        Assert.Equal(100 + Scoring.Coin * 2, game.Coin);
         var player = new PlayerStatus();
         player.Load();
-        Assert.Equal(990 + score, player.Experience);
+        Assert.Equal(990 + score * 2, player.Experience);
         Assert.Equal(1, player.Level);
 
         host.Execute("tap result_return");

@@ -539,6 +539,12 @@ public sealed class MenuTests : IDisposable
         string printed = Printed();
         Assert.Contains("[scene] game", printed);
         Assert.Contains("[sound] quasano_BGM_1", printed);
+
+        // a give-up keeps the price paid: back in the menu the header shows the coins less the item
+        host.Execute("key escape");
+        Tap("pose_giveup");
+        Assert.Equal("UIMenu2", Application.loadedLevelName);
+        Assert.Equal((coins - 1000).ToString("#,0"), TextOf(Header + "coin"));
     }
 
     [Fact]
