@@ -8,7 +8,7 @@ using Xunit;
 using Item = Define.State.Item;
 using Weapon = FriendlyFire.WeaponKind;
 
-// G1-G3 and D4: the game scene as the program runs it (HostConsole.Start("game"), input lines, game-time frames), and the
+// The game scene as the program runs it (HostConsole.Start("game"), input lines, game-time frames), and the
 // rules a play rests on. Items, enemy fire, enemies and coins are put on the player the way a play brings them there (the
 // collision does the rest); kills go through MonsterScript.HitAmmo as a bullet's collision does.
 [Collection("engine")]
@@ -99,10 +99,10 @@ public sealed class GameTests : IDisposable
         }
     }
 
-    // ---- G1-G3, D4 ----
+    // ---- a play, pause, game over, scenario ----
 
     [Fact]
-    public void G1_WavesComeAndThePlayerDragsShieldsAndShootsThemForScore()
+    public void WavesComeAndThePlayerDragsShieldsAndShootsThemForScore()
     {
         StartGame();
         host.Execute("wait 3");
@@ -129,7 +129,7 @@ public sealed class GameTests : IDisposable
     }
 
     [Fact]
-    public void G2_PauseFreezesThePlayThenResumesShowsTheAdOrGivesUpToTheMenu()
+    public void PauseFreezesThePlayThenResumesShowsTheAdOrGivesUpToTheMenu()
     {
         StartGame();
         host.Execute("wait 4");
@@ -162,24 +162,24 @@ public sealed class GameTests : IDisposable
     }
 
     [Fact]
-    public void G3_GameOverSpendsAHeartToContinueThenSavesTheResultWithTheItemsTakenAndLevelsUp()
+    public void GameOverSpendsAHeartToContinueThenSavesTheResultWithTheItemsTakenAndLevelsUp()
     {
-        // a registered player: the game over sends the score to the server, where the ranking shows it
+        // a registered player: the game over sends the score to the server and brings back the ranking that shows it
         var server = new ServerStandIn.GameServerStandIn();
         server.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
-        Func<string, string, Dictionary<string, object>> post = (action, field) => (Dictionary<string, object>)MiniJSON.Json.Deserialize(
-            new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + server.Port + "/common/api/" + action + "/game.json",
-            new System.Net.Http.StringContent(field, null, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result);
-        string id = post("new", "token=t")["game_user_id"].ToString();
+        string registered = new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + server.Port + "/common/api/new/game.json",
+            new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { ["token"] = "token-a" })).Result.Content.ReadAsStringAsync().Result;
+        string id = ((Dictionary<string, object>)MiniJSON.Json.Deserialize(registered))["game_user_id"].ToString();
         UserNetworkSaveData.GetInstance.SaveUserGameId(id);
         SaveDataManager.Instance.SaveHeart(1);
         SaveDataManager.Instance.SaveHighScores(5);
         Common.Cache.Players.Load();
         Common.Cache.Players.Experience = 990;
-        Common.Cache.Players.Holder.Item01 = 1;   // taken into the play: experience, score and coins twice
+        Common.Cache.Players.Holder.Item01 = 1;   // taken into the play: score and coins twice, experience six times
         Common.Cache.Players.Holder.Item02 = 1;
         Common.Cache.Players.Holder.Item03 = 1;
+        Common.Cache.Players.Holder.Item07 = 1;
         Common.Cache.Players.Save();
         Common.Cache.Game.Load();
         Common.Cache.Game.Coin = 100;
@@ -198,7 +198,7 @@ public sealed class GameTests : IDisposable
         Assert.Equal(GameStateScript.StateKind.GameOver, GameStateScript.State);
         host.Execute("wait 1.5");
         Assert.Contains("[server] clear " + id + " -> {\"success\":\"clear\"}", log.ToString());
-        Assert.Equal((Scoring.Score * 2).ToString(), ((Dictionary<string, object>)post("ranking", "game_user_id=" + id)["my_ranking_score"])["score"]);
+        Assert.Contains(ResultDataManager.GetInstances.GetRankingData(), p => p.game_user_id == id && p.score == Scoring.Score * 2);
         server.Stop();
         Image[] shown = host.Find("continue_window/hearts").GetComponentsInChildren<Image>(true);
         Assert.Equal(new[] { true, false, false, false, false }, shown.Select(h => h.enabled));
@@ -223,7 +223,7 @@ public sealed class GameTests : IDisposable
         Assert.Equal(100 + Scoring.Coin * 2, game.Coin);
         var player = new PlayerStatus();
         player.Load();
-        Assert.Equal(990 + score * 2, player.Experience);
+        Assert.Equal(990 + score * 6, player.Experience);
         Assert.Equal(1, player.Level);
 
         host.Execute("tap result_return");
@@ -239,7 +239,7 @@ public sealed class GameTests : IDisposable
     }
 
     [Fact]
-    public void D4_ScenarioPassagesAreFoundByScenarioAndPassage()
+    public void ScenarioPassagesAreFoundByScenarioAndPassage()
     {
         DataManager data = new GameObject("data").AddComponent<DataManager>();
         data.Init();
