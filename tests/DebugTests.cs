@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -58,28 +59,39 @@ public sealed class DebugTests : IDisposable
     }
 
     [Fact]
-    public void EnemyDebugButtonsSwitchPlayAndMakeFormations()
+    public void EnemyDebugButtonsPlaceEnemiesThatFlyToTheirPlacesAndShootAtTheirInterval()
     {
+        // The scene's own waves stay off and the player out of play: all enemies and enemy fire are the placed ones'.
+        Common.GameCanvas.Windows.Main.StopAllCoroutines();
+        Common.GameCanvas.Monster.Player.gameObject.SetActive(false);
+        UnityEngine.Random.seed = 3;   // after GameCanvasController.Start seeded from the clock
         EnemyDebug debug = Place<EnemyDebug>("Prefabs/Debug/EnemyDebug");
         debug.Formation = Formation;
         host.Run(HostConsole.FrameTime);
         Assert.True(GameStateScript.IsPlay());
 
-        host.Execute("gui GameStart = True");
-        Assert.True(GameStateScript.IsGameOver());
-        host.Execute("gui GameStart = False");
-        Assert.True(GameStateScript.IsPlay());
-
-        host.Execute("gui 2");
-        FormationScript.FormationKind farm = Formation.Farm.Single(f => f.Position.Any(g => g.name == "Enemy10(Clone)" && g.transform.parent == null));
-        FormationScript.FormationKind model = Formation.Model.Single(m => m.Position.Contains(farm.Position[0].GetComponent<MonsterScript>().Control.Target));
-        Assert.Equal(model.Position.Count, farm.Position.Count);
-        for (int i = 0; i < farm.Position.Count; i++)
+        for (int button = 1; button <= 10; button++)
         {
-            MonsterScript enemy = farm.Position[i].GetComponent<MonsterScript>();
-            Assert.Equal(model.Position[i], enemy.Control.Target);
-            Assert.Same(farm, enemy.Unit.Farm);
-            Assert.Equal(MonsterScript.StateKind.WarmUp, enemy.Control.State);
+            host.Execute("gui " + button);
+            MonsterScript[] enemies = Formation.Farm.Last().Position.Select(g => g.GetComponent<MonsterScript>()).ToArray();
+            Assert.All(enemies, e => Assert.Equal(debug.Enemy[button - 1].name + "(Clone)", e.name));
+            GameObject[] places = enemies.Select(e => e.Control.Target).ToArray();
+            var reached = new bool[enemies.Length];
+            var fire = new HashSet<MonsterFireBase>(Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>());
+            var shots = new List<int>();   // the frames in which new enemy fire appeared
+            for (int frame = 0; frame < 360; frame++)
+            {
+                host.Run(HostConsole.FrameTime);
+                for (int i = 0; i < enemies.Length; i++)
+                    reached[i] |= enemies[i] != null && Vector2.Distance(enemies[i].transform.position, places[i].transform.position) < 0.35f;
+                if (Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>().Count(fire.Add) > 0) shots.Add(frame);
+            }
+            Assert.All(reached, Assert.True);
+            // Fire comes in volleys, one each Interval (the enemy table's Ratio) from the first, each over well before the next.
+            int interval = Mathf.RoundToInt(Common.Cache.Tables.Enemy[enemies[0].Status.Type].Ratio / HostConsole.FrameTime);
+            Assert.InRange(shots.Last() - shots[0], interval - 2, 360);
+            Assert.All(shots, f => Assert.InRange((f - shots[0] + 2) % interval, 0, interval - 20));
+            foreach (MonsterScript enemy in enemies.Where(e => e != null)) UnityEngine.Object.Destroy(enemy.gameObject);
         }
     }
 
