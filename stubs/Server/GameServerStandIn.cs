@@ -22,7 +22,8 @@ namespace ServerStandIn
 {
     /// <summary>
     /// The game server stand-in. Start(port) listens on 127.0.0.1 (port 0 picks a free one), Port tells which, Stop() ends it.
-    /// State (players, weekly scores, message boxes, invitations) lives in memory and starts anew with each instance.
+    /// State (players, weekly scores, message boxes, invitations) lives in memory; made with a state file's path, it is read
+    /// from that file at start (seeded and written when there is none) and the file is written again after each change.
     /// </summary>
     public class GameServerStandIn
     {
@@ -49,6 +50,15 @@ namespace ServerStandIn
             public HashSet<string> Invited = new HashSet<string>();
         }
 
+        // the whole state as the state file holds it
+        private sealed class State
+        {
+            public List<Player> Players;
+            public List<KeyValuePair<string, string>> Outsiders;
+            public int NextId;
+            public int NextPlayer;
+        }
+
         private sealed class BoxItem
         {
             public int Id;
@@ -64,12 +74,28 @@ namespace ServerStandIn
         private int _nextId = 1;
         private int _nextPlayer = 1;
         private WebApplication _app;
+        private readonly string _statePath;
+        private string _savedState;
+        private static readonly JsonSerializerOptions StateOptions = new JsonSerializerOptions { IncludeFields = true };
 
         public int Port { get; private set; }
 
-        public GameServerStandIn()
+        public GameServerStandIn(string statePath = null)
         {
-            Seed();
+            _statePath = statePath;
+            if (statePath != null && File.Exists(statePath))
+            {
+                State state = JsonSerializer.Deserialize<State>(File.ReadAllText(statePath), StateOptions);
+                _players.AddRange(state.Players);
+                _outsiders.AddRange(state.Outsiders);
+                _nextId = state.NextId;
+                _nextPlayer = state.NextPlayer;
+            }
+            else
+            {
+                Seed();
+            }
+            SaveState();
         }
 
         public void Start(int port)
@@ -174,6 +200,7 @@ namespace ServerStandIn
             {
                 object answer = Answer(action, prefix, fields, imageBase);
                 json = answer == null ? null : JsonSerializer.Serialize(answer);
+                SaveState();
             }
             if (json == null)
             {
@@ -517,6 +544,23 @@ namespace ServerStandIn
         private Player FindPlayer(string gameUserId)
         {
             return _players.FirstOrDefault(p => p.GameUserId == gameUserId);
+        }
+
+        // writes the state file (when there is one) if the state differs from what was last written
+        private void SaveState()
+        {
+            if (_statePath == null)
+            {
+                return;
+            }
+            string json = JsonSerializer.Serialize(new State { Players = _players, Outsiders = _outsiders, NextId = _nextId, NextPlayer = _nextPlayer }, StateOptions);
+            if (json == _savedState)
+            {
+                return;
+            }
+            File.WriteAllText(_statePath + ".tmp", json);
+            File.Move(_statePath + ".tmp", _statePath, true);
+            _savedState = json;
         }
 
         private static string WeekId()

@@ -1,5 +1,7 @@
-// Stands in for the game server: starts GameServerStandIn on 127.0.0.1 (port from --port N, env GAME_SERVER_PORT, default 8080).
+// Stands in for the game server: starts GameServerStandIn on 127.0.0.1 (port from --port N, env GAME_SERVER_PORT, default 8080),
+// keeping its state in the file GAME_SERVER_STATE (default $HOME/.game-server-standin.json).
 using System;
+using System.IO;
 
 namespace ServerStandIn
 {
@@ -21,7 +23,13 @@ namespace ServerStandIn
                 }
             }
 
-            GameServerStandIn server = new GameServerStandIn();
+            string statePath = Environment.GetEnvironmentVariable("GAME_SERVER_STATE");
+            if (string.IsNullOrEmpty(statePath))
+            {
+                statePath = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? string.Empty, ".game-server-standin.json");
+            }
+
+            GameServerStandIn server = new GameServerStandIn(statePath);
             server.Start(port);
             Console.WriteLine("[server] listening on http://127.0.0.1:" + server.Port);
 
