@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using ServerStandIn;
@@ -14,7 +15,7 @@ using State = UIMenu.State;
 [Collection("engine")]
 public sealed class NetworkTests : IDisposable
 {
-    private readonly GameServerStandIn server = new GameServerStandIn();
+    private GameServerStandIn server;
     private readonly ConnectionManager connection;
 
     private static ResultDataManager Results => ResultDataManager.GetInstances;
@@ -24,8 +25,7 @@ public sealed class NetworkTests : IDisposable
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
+        StartServer(new GameServerStandIn());
         connection = new GameObject(Define.Name.ConnectionManager).AddComponent<ConnectionManager>();
     }
 
@@ -33,6 +33,15 @@ public sealed class NetworkTests : IDisposable
     {
         server.Stop();
         Engine.Reset();
+    }
+
+    // Starts a server stand-in (stopping the one before) and points the game at it.
+    private void StartServer(GameServerStandIn next)
+    {
+        server?.Stop();
+        server = next;
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
     }
 
     // Runs frames of the real time that passed until done() holds (10 s at most).
@@ -93,7 +102,7 @@ public sealed class NetworkTests : IDisposable
     private static string[] MessageTypes() => Results.GetMessageListData().Select(m => m.type).ToArray();
 
     [Fact]
-    public void LoginRegistersANewPlayerThenLogsInWithTheSavedId()
+    public void LoginRegistersANewPlayerThenLogsInWithTheSavedIdAlsoAfterTheServerRestarts()
     {
         string token = NewToken();
         string id = SignIn(token);
@@ -107,6 +116,17 @@ public sealed class NetworkTests : IDisposable
         NetworkData.SaveUserGameId("20990101000000unknown1");
         Assert.Equal(State.LOGIN, Go(State.LOGIN));
         Assert.Equal(id, NetworkData.GetGameUserId());
+
+        // a server that keeps its state in a file, started again on it: the same player logs in, with the score made before
+        string state = Path.Combine(TestEnvironment.DataPath, "server-" + Guid.NewGuid().ToString("N") + ".json");
+        StartServer(new GameServerStandIn(state));
+        id = SignIn(token);
+        SendScore(20000);
+        StartServer(new GameServerStandIn(state));
+        Assert.Equal(State.LOGIN, Go(State.LOGIN));
+        Assert.Equal(id, NetworkData.GetGameUserId());
+        Assert.Equal(State.RANKING_MENU, Go(State.RANKING_MENU));
+        Assert.Contains(Results.GetRankingData(), p => p.game_user_id == id && p.score == 20000);
     }
 
     [Fact]
