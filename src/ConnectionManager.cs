@@ -568,9 +568,12 @@ public class ConnectionManager : MonoBehaviour
 
 	/// <summary>
 	/// スコアを送り、メニューに戻った時のホームが新しいスコアを出すようにランキングも取り直す.
+	/// 倒した敵の点は 0.2 秒後に入る (MonsterScript.DestroyMonster) ので、それを待ってリザルトと同じスコアを送る.
 	/// </summary>
 	private IEnumerator GameClear(StateKind kind, Result result)
 	{
+		yield return new WaitForSeconds(0.2f);
+
 		Answer answer = new Answer();
 		yield return StartCoroutine(Send(answer, new ClearConnection(_mainConnection, answer.Receive, kind), null, result));
 		if (!result.success)

@@ -194,7 +194,11 @@ public sealed class GameTests : IDisposable
         Put(Canvas.Barricade.CoinHangar, Player.transform.position, Canvas.Container.Item);
         Assert.Equal(coins + 1, Scoring.Coin);
 
-        Shoot(Main.Health);
+        // the last hit is an enemy flying into the player: its kill (scored 0.2 s later) is in the score sent too
+        MonsterScript enemy = Enemies().First();
+        Shoot(Main.Health - enemy.Status.Attack);
+        enemy.transform.position = Player.transform.position;
+        Play(0.05f);
         Assert.Equal(GameStateScript.StateKind.GameOver, GameStateScript.State);
         host.Execute("wait 1.5");
         Assert.Contains("[server] clear " + id + " -> {\"success\":\"clear\"}", log.ToString());
