@@ -1,7 +1,7 @@
 /*
  * Keeps one ad object alive across scenes, starts loading the nend interstitial at startup, and
  * shows or hides the banner according to the current menu state. Every show call first checks
- * network reachability and does nothing when the device is offline. Hiding the banner never
+ * network reachability and shows nothing when the device is offline. Hiding the banner never
  * depends on the network.
  */
 using System;
@@ -94,6 +94,7 @@ public class Advertisement : MonoBehaviour{
 		if ( IsReachability() ){
 			NendAdInterstitial.Instance.Show();
 		}
+		Callback();
 	}
 
 	public void ShowGameclose(Action Callback){

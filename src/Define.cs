@@ -22,7 +22,7 @@ public static class Define
 		/// <summary>
 		/// Packs date, time and milliseconds into 17 digits with no separators.
 		/// </summary>
-		public const string yyyyMMddhhmmssfff	= "yyyyMMddhhmmssfff";
+		public const string yyyyMMddhhmmssfff	= "yyyyMMddHHmmssfff";
 	}
 
 	////////////////////////////////////////////////////////

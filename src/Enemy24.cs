@@ -52,6 +52,7 @@ public class Enemy24 : MonsterScript
         leftFire.MovX = -4f;
         leftFire.MovY = 7f;
         leftFire.IsBounce = true;
+        leftFire.Attack = Status.Attack;
 
         var right = Common.LoadGameObject(Shoot.Ammo, v.x + 0.5f, v.y, v.z, Quaternion.identity);
         MonsterFire2 rightFire = right.GetComponent<MonsterFire2>();
@@ -59,6 +60,7 @@ public class Enemy24 : MonsterScript
         rightFire.MovX = 4f;
         rightFire.MovY = 7f;
         rightFire.IsBounce = true;
+        rightFire.Attack = Status.Attack;
         Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Shoot.Type), 0f);
     }
     

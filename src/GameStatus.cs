@@ -17,7 +17,7 @@ public class GameStatus {
 	private object objectLock = new Object();
 
 	public GameStatus() {
-		this.Coin = 987654123;
+		this.Coin = 0;
 		HaveItem01 = 0;
 		HaveItem02 = 0;
 		HaveItem03 = 0;

@@ -52,6 +52,11 @@ public class MenuNumbering {
 			showOneDigit(newObject,rank);
 			translationScore /= 10;
 		}while(translationScore > 0);
+		// 前に表示した数字の上の桁が残っていれば消す
+		while( parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )) != null ){
+			parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )).GetComponent<SpriteRenderer>().sprite = null;
+			decipher ++;
+		}
 		Reset ();
 	}
 

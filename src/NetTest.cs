@@ -39,8 +39,8 @@ public class NetTest : MonoBehaviour
 
 	public void Login(string aGameUserID, int gem, int coin, int heart, Action<LoginDataMap> aCallback)
 	{
-		string url = ConnectionManager.debugFlag ? "http://dev.game-api.example/common/api/login/pastelius.json" :
-                                               "http://game-api.example/common/api/login/pastelius.json";
+		string url = ConnectionManager.debugFlag ? "https://dev.game-api.example/common/api/login/pastelius.json" :
+                                               "https://game-api.example/common/api/login/pastelius.json";
 		IDictionary<string, object> form = new Dictionary<string, object>();
 		form.Add("game_user_id", aGameUserID);
 		form.Add("gem", gem);
@@ -55,15 +55,15 @@ public class NetTest : MonoBehaviour
 		WWW www = new WWW(url, null, QuasaNoHeaders);
 		yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, timeOut));
 
-		string result = ( www.error == null ) ? www.text : www.error;
+		string result = !www.isDone ? OriginalError( "timeout" ) : ( www.error == null ) ? www.text : www.error;
 		LoginDataMap loginDataMap = new LoginDataMap(result);
 		aCallback(loginDataMap);
 	}
 
 	public void Ranking(string aGameUserID, Action<RankingDataMap> aCallback)
 	{
-		string url = ConnectionManager.debugFlag ? "http://dev.game-api.example/common/api/ranking/pastelius.json" :
-                                               "http://game-api.example/common/api/ranking/pastelius.json";
+		string url = ConnectionManager.debugFlag ? "https://dev.game-api.example/common/api/ranking/pastelius.json" :
+                                               "https://game-api.example/common/api/ranking/pastelius.json";
 		IDictionary<string, object> form = new Dictionary<string, object>();
 		form.Add("game_user_id", aGameUserID);
 		StartCoroutine(RequestRanking(url, form, aCallback));
@@ -75,7 +75,7 @@ public class NetTest : MonoBehaviour
 		WWW www = new WWW(url, null, QuasaNoHeaders);
 		yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, timeOut));
 
-		string result = ( www.error == null ) ? www.text : www.error;
+		string result = !www.isDone ? OriginalError( "timeout" ) : ( www.error == null ) ? www.text : www.error;
 		RankingDataMap rankingDataMap = new RankingDataMap(result);
 		aCallback(rankingDataMap);
 		
@@ -83,8 +83,8 @@ public class NetTest : MonoBehaviour
 
 	public void Fivetalk(string aGameUserID, Action<FivetalkDataMap> aCallback)
 	{
-		string url = ConnectionManager.debugFlag ? "http://dev.game-api.example/common/api/update/pastelius.json" :
-                                               "http://game-api.example/common/api/update/pastelius.json";
+		string url = ConnectionManager.debugFlag ? "https://dev.game-api.example/common/api/update/pastelius.json" :
+                                               "https://game-api.example/common/api/update/pastelius.json";
 		IDictionary<string, object> form = new Dictionary<string, object>();
 		form.Add("game_user_id", aGameUserID);
 		StartCoroutine(RequestFivetalk(url, form, aCallback));
@@ -96,7 +96,7 @@ public class NetTest : MonoBehaviour
 		WWW www = new WWW(url, null, QuasaNoHeaders);
 		yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, timeOut));
 
-		string result = ( www.error == null ) ? www.text : www.error;
+		string result = !www.isDone ? OriginalError( "timeout" ) : ( www.error == null ) ? www.text : www.error;
 		FivetalkDataMap fivetalkDataMap = new FivetalkDataMap(result);
 		aCallback(fivetalkDataMap);
 	}

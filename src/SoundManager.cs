@@ -111,19 +111,26 @@ public class SoundManager : MonoBehaviour
 						}
 						if (newSource == null) {
 								seAudioSource.volume = this.se_volume;
-								StartCoroutine (playWithDelay (info, delay));
+								StartCoroutine (playWithDelay (info, delay, true));
 						} else {
 								newSource.volume = this.se_volume;
-								newSource.PlayOneShot (info.clip);
+								newSource.clip = info.clip;
+								newSource.loop = true;
+								newSource.Play ();
 						}
-						seAudioSource.loop = true;
 				}
 				return true;
 		}
-		private IEnumerator playWithDelay (AudioClipInfo info, float delay)
+		private IEnumerator playWithDelay (AudioClipInfo info, float delay, bool loop = false)
 		{
 				yield return new WaitForSeconds (delay);
-				seAudioSource.PlayOneShot (info.clip);
+				if (loop) {
+						seAudioSource.clip = info.clip;
+						seAudioSource.loop = true;
+						seAudioSource.Play ();
+				} else {
+						seAudioSource.PlayOneShot (info.clip);
+				}
 		}
 		/// <summary>
 		/// SE停止.
@@ -146,7 +153,7 @@ public class SoundManager : MonoBehaviour
 		public bool playBGM (string name)
 		{
 				// 同じファイルはスルー
-				if (null != bgmAudioSource.clip && name == bgmAudioSource.clip.name) {
+				if (null != bgmAudioSource.clip && name == bgmAudioSource.clip.name && bgmAudioSource.isPlaying) {
 						return false;
 				}
 				if (!audioClips.ContainsKey (name)) {

@@ -6,7 +6,7 @@
  * successful connect requests the point balance and sends a preloaded "video_unit" event with this
  * object as its listener. That event is recreated each time its content closes, so the next video
  * is already loading. Pause and resume are forwarded to the plugin unless ShowOffers has flagged
- * an expected transition.
+ * an expected transition, which the next resume ends.
  */
 using UnityEngine;
 
@@ -17,7 +17,7 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 	private const string ENABLE_LOGGING_ANDROID = "enable_logging";
 	/// <summary>
 	/// Set by ShowOffers; while it is true, OnApplicationPause forwards neither pause nor resume to
-	/// the plugin.
+	/// the plugin, until the resume that ends the offer wall.
 	/// </summary>
 	private bool shouldTransition;
 	/// <summary>
@@ -95,6 +95,9 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 			else
 				TapjoyPlugin.AppResume();
 		}
+		// The return from the offer wall ends the expected transition.
+		if( !pause )
+			shouldTransition = false;
 	}
 	
 	
@@ -325,7 +328,7 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 	public void ShowOffers()
 	{
 		// Set before opening the offer wall so the pause it causes is not reported as a session
-		// pause; this class never sets it back to false.
+		// pause; the resume that follows sets it back to false.
 		shouldTransition = true;
 		TapjoyPlugin.ShowOffers();
 	}

@@ -79,14 +79,19 @@ public sealed class DebugTests : IDisposable
             var reached = new bool[enemies.Length];
             var fire = new HashSet<MonsterFireBase>(Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>());
             var shots = new List<int>();   // the frames in which new enemy fire appeared
+            var shot = new List<MonsterFireBase>();
             for (int frame = 0; frame < 360; frame++)
             {
                 host.Run(HostConsole.FrameTime);
                 for (int i = 0; i < enemies.Length; i++)
                     reached[i] |= enemies[i] != null && Vector2.Distance(enemies[i].transform.position, places[i].transform.position) < 0.35f;
-                if (Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>().Count(fire.Add) > 0) shots.Add(frame);
+                MonsterFireBase[] fresh = Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>().Where(fire.Add).ToArray();
+                if (fresh.Length > 0) shots.Add(frame);
+                shot.AddRange(fresh);
             }
             Assert.All(reached, Assert.True);
+            // every shot carries its enemy's attack
+            Assert.All(shot, f => Assert.Equal(enemies[0].Status.Attack, f.Attack));
             // Fire comes in volleys, one each Interval (the enemy table's Ratio) from the first, each over well before the next.
             int interval = Mathf.RoundToInt(Common.Cache.Tables.Enemy[enemies[0].Status.Type].Ratio / HostConsole.FrameTime);
             Assert.InRange(shots.Last() - shots[0], interval - 2, 360);

@@ -201,6 +201,11 @@ public sealed class GameTests : IDisposable
         Play(0.05f);
         Assert.Equal(GameStateScript.StateKind.GameOver, GameStateScript.State);
         host.Execute("wait 1.5");
+        // the music stopped at the game over plays again when asked for
+        AudioSource bgm = Common.Sound.bgmAudioSource;
+        Assert.False(bgm.isPlaying);
+        Assert.True(Common.Sound.playBGM(bgm.clip.name));
+        Assert.True(bgm.isPlaying);
         Assert.Contains("[server] clear " + id + " -> {\"success\":\"clear\"}", log.ToString());
         Assert.Contains(ResultDataManager.GetInstances.GetRankingData(), p => p.game_user_id == id && p.score == Scoring.Score * 2);
         server.Stop();
@@ -475,6 +480,9 @@ public sealed class GameTests : IDisposable
         PutItem(Item.WallRecovery);
         Assert.Equal(25, Main.Health);
         Assert.Equal("ply_repair", Player.PlayerImage.sprite.name);
+        AudioSource se = Common.Sound.seAudioSource;
+        Assert.True(se.isPlaying && se.loop);   // the repair sound loops
+        Assert.Equal("se_stg__itm_repair", se.clip.name);
         Play(0.05f);
         Assert.False(Shown(Canvas.Container.Hud, "gui_danger"));
         Play(1.1f);

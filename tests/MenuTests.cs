@@ -128,6 +128,14 @@ public sealed class MenuTests : IDisposable
 
     private AudioSource Bgm => host.Find("SoundManager/bgm").GetComponent<AudioSource>();
 
+    // Coins earned in earlier plays (a new player has none).
+    private static void SaveCoins(int coins)
+    {
+        var game = new GameStatus();
+        game.Coin = coins;
+        game.Save();
+    }
+
     // A new player as a guest: the guest button, the warning's yes, the terms' yes; lands on the home ranking.
     private void StartAsGuest()
     {
@@ -228,6 +236,12 @@ public sealed class MenuTests : IDisposable
         Assert.True(LoginController.GetInstances().IsLogin());
         Assert.Equal("Player02", NameOf(Entry("rank_1")));
 
+        // the game-clear ad goes on to what the caller asks for next
+        bool next = false;
+        Common.Advert.ShowGameClear(() => next = true);
+        Assert.True(next);
+        Assert.Contains("[ad] interstitial", Printed());
+
         host.Execute("key escape");
         Assert.Contains("[ad] interstitial finish", Printed());
         Assert.True(Engine.QuitRequested);
@@ -275,6 +289,11 @@ public sealed class MenuTests : IDisposable
         }
         Assert.False(Shown("rank_4"));
         Assert.Equal(3, NumberOf(host.Find("UI__1_0_mail(Clone)").transform, "num"));
+
+        // a shorter number on the same digits leaves none of the longer one
+        Transform score = Entry("rank_1").Find("score");
+        MenuNumbering.ShowNumber(score.gameObject, 7);
+        Assert.Equal(7, NumberOf(score, "score"));
     }
 
     [Fact]
@@ -321,6 +340,11 @@ public sealed class MenuTests : IDisposable
         Assert.Equal(State.HEART_SELECTION, Tap("btn_2"));
         Assert.Equal(State.HEART_SELECTION, Tap("btn_1", 0f));
         Assert.Contains("[ad] offers", Printed());
+        // the offer wall's own pause and resume are not a session's, the ones after it are again
+        Background();
+        Assert.DoesNotContain("[tapjoy]", Printed());
+        Background();
+        Assert.Contains("[tapjoy] app pause", Printed());
 
         Assert.Equal(State.HEART_LIST, Tap("btn_0"));
         Assert.Equal(new[] { "Player02", "Player03", "Player04" }, new[] { "heart_1", "heart_2", "heart_3" }.Select(h => NameOf(Entry(h))));
@@ -500,6 +524,7 @@ public sealed class MenuTests : IDisposable
     [Fact]
     public void ItemsAreBoughtAndRefundedAndTheFirstStartGoesThroughTheTutorialToTheGame()
     {
+        SaveCoins(5000);
         StartAsGuest();
         Assert.Equal(State.ITEMSELECT_DIALOG, Tap("btn_stg"));
         Assert.True(Shown("UI__ItemSelect(Clone)"));
@@ -559,6 +584,7 @@ public sealed class MenuTests : IDisposable
         Save.SaveTutorial(true);
         Save.SaveHeart(0);
         Save.SaveRecoveryTime(DateTime.Now.AddMinutes(10).ToString());
+        SaveCoins(5000);
         StartAsGuest();
         Assert.Equal(0, HeartsShown());
 

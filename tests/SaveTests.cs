@@ -64,7 +64,7 @@ public sealed class SaveTests : IDisposable
         var status = new GameStatus();
         status.Load();                      // no file yet: the default status, written at once
         Assert.True(File.Exists(file));
-        Assert.Equal(new GameStatus().Coin, status.Coin);
+        Assert.Equal(0, status.Coin);     // a new player has no coins
 
         status.Coin = 1234;
         status.HaveItem03 = 2;

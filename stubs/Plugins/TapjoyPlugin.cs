@@ -1,5 +1,6 @@
 // Stand-in for the Tapjoy Unity plugin's TapjoyPlugin: a component with a static API and static events.
-// Connecting always succeeds, the offer wall only opens (prints a line), and nothing is ever earned: the balance stays 0.
+// Connecting always succeeds, the offer wall only opens (prints a line), the app's pause and resume for the session print a
+// line each, and nothing is ever earned: the balance stays 0.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -71,10 +72,12 @@ public class TapjoyPlugin : MonoBehaviour
 	public static void AppPause()
 	{
 		paused = true;
+		Debug.Log("[tapjoy] app pause");
 	}
 
 	public static void AppResume()
 	{
 		paused = false;
+		Debug.Log("[tapjoy] app resume");
 	}
 }
