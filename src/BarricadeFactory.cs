@@ -84,11 +84,11 @@ public class BarricadeFactory : MonoBehaviour{
 	private void MakeBarricade(){
 		if (GameStateScript.IsPlay()){
 			int axis = -100;
-			// count runs 0, 1, 2 and then resets, so a barricade is considered on every third
-			// call, which is every 4.5 seconds at the default interval. On other calls axis stays
-			// -100.
+			// count runs 0, 1, 2 and then resets (to -1, as the count++ below follows), so a barricade
+			// is considered on every third call, which is every 4.5 seconds at the default interval.
+			// On other calls axis stays -100.
 			if (count == 2){
-				count = 0;
+				count = -1;
 				
 				// 障害物を生成する対象
 				// マイナスだとx軸でマイナス座標辺りに生成するという処理

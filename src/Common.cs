@@ -88,7 +88,7 @@ public static class Common
 		}
 
 		// 招待済みリストの区切り
-		private const char Separator = ',';
+		public const char Separator = ',';
 
 		private static TableScript tables = null;
 

@@ -272,7 +272,7 @@ public class FivetalkDataMap : DataMapper
 		}
 
 		if ( dict.TryGetValue(Key.FivetalkAddress, out obj) ) {
-			List<object> data = obj as List<object>;
+			List<object> data = obj as List<object> ?? new List<object>();
 
 			Address = new List<AddressMap>();
 			for ( int index = 0 ; index < data.Count ; ++index ) {

@@ -30,7 +30,7 @@ public class InvitationListPart : MonoBehaviour
             for (int i = 0; i < rankSum; i++)
             {
 				FivetalkDataMap.AddressMap aFivetalkUser = Common.Cache.FivetalkData.Address[i];
-                if ( -1 == inviteFile.IndexOf( aFivetalkUser.FollowerFivetalkUserID ) && aFivetalkUser.GameUserID.Equals(string.Empty) ) {
+                if ( -1 == System.Array.IndexOf( inviteFile.Split( Common.Cache.Separator ), aFivetalkUser.FollowerFivetalkUserID ) && aFivetalkUser.GameUserID.Equals(string.Empty) ) {
 		            rankItem[i] = ((GameObject) Instantiate(rankListPrefab));
                     rankItem[i].transform.parent = transform;
                     Vector3 pos = rankItem[i].transform.localPosition;
@@ -60,7 +60,7 @@ public class InvitationListPart : MonoBehaviour
 
         }
 
-        if (rankSum > showListItemMax)
+        if (j > showListItemMax)
         {
             maxScrollView = (j - showListItemMax) * 2.0f;
         }

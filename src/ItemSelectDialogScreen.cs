@@ -265,6 +265,9 @@ public class ItemSelectDialogScreen : UIMenu
 						}
 				}
 
+				headerController.UpdateHeaderAll ();
+				updateAllItem ();
+
 		}	
 
 		void ShopButtonOnClick()

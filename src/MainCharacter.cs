@@ -599,7 +599,7 @@ public class MainCharacter : MonoBehaviour
 	IEnumerator StartShootingLaser()
 	{
 		yield return new WaitForSeconds(0.5f);
-		StartCoroutine(StartShooting());
+		StartCoroutine(Method.StartShooting);
 	}
 
 	/// <summary>
@@ -609,7 +609,7 @@ public class MainCharacter : MonoBehaviour
 	IEnumerator StartShootingBomb()
 	{
 		yield return new WaitForSeconds(1.0f);
-		StartCoroutine(StartShooting());
+		StartCoroutine(Method.StartShooting);
 	}
 
 	/// <summary>

@@ -18,7 +18,7 @@ public class MakeItem : MonoBehaviour
 	//ランダムでデリバリーボックスを生成する関数
 	public void RandomCreate(Vector3 position) 
 	{
-		int ByChance = UnityEngine.Random.Range(1, 100);
+		int ByChance = UnityEngine.Random.Range(0, 100);
 
 		//何%の確率でアイテムボックスを生成するか判定する。
 		if (ByChance < randomItemPercent) {				
@@ -30,7 +30,7 @@ public class MakeItem : MonoBehaviour
 			}							
 
 			float beforeSumIncidenceRate = 0; 
-			int itemListNum = UnityEngine.Random.Range(1, sumOfIncidenceRate);
+			int itemListNum = UnityEngine.Random.Range(1, sumOfIncidenceRate + 1);
 			//アイテムの出現確率と範囲
 			for (int i = 0; i < randomItem.Length; i++) {							
 				if (beforeSumIncidenceRate < itemListNum && itemListNum <= beforeSumIncidenceRate + randomItem[i]) {

@@ -72,7 +72,7 @@ public class MessageBoxListPart : MonoBehaviour {
         }
         else
         {
-
+            rankSum = 0;
             GameObject get_reward_btn = transform.parent.parent.Find("btn").gameObject;
             get_reward_btn.SetActive(false);
         }

@@ -102,10 +102,10 @@ public class RankingListItem : MonoBehaviour {
         if (rank <= MAX_RANK)
         {
             MenuNumbering.ShowNumber(parent.transform.FindChild("num").gameObject, (i+1));
-            MenuNumbering.color = new Color(0.49411765f, 0.54901963f, 0.5529412f, 1f);
-            MenuNumbering.mode = 1;
-            MenuNumbering.ShowNumber(parent.transform.FindChild("score").gameObject, scoreInt);
         }
+        MenuNumbering.color = new Color(0.49411765f, 0.54901963f, 0.5529412f, 1f);
+        MenuNumbering.mode = 1;
+        MenuNumbering.ShowNumber(parent.transform.FindChild("score").gameObject, scoreInt);
         
         
         // もうオクったひとはTouchできないように

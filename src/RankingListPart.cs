@@ -89,6 +89,7 @@ public class RankingListPart : MonoBehaviour {
         {
             Log.D("-> ResultDataManager.GetInstances.GetRankingData() = null");
             int itemCount = 1;
+            rankSum = itemCount;
 
             rankItem = new GameObject[itemCount];
             for (int i=0; i<itemCount;i++) {

@@ -27,6 +27,7 @@ public class SendHeartListPart : MonoBehaviour {
 		ResultDataManager resultManager = ResultDataManager.GetInstances;
 		FivetalkUserData user = resultManager.GetFiveTalkUserData();
 		float maxScrollView = 0f;
+		rankSum = 0;
 		if (user.display_name != null){
 			List<FivetalkUserData> data = resultManager.GetFiveTalkHeart();
 			if (data != null) {
