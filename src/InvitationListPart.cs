@@ -21,6 +21,7 @@ public class InvitationListPart : MonoBehaviour
     {
 		//Invited List
         string inviteFile = Common.Cache.ReadInvitedList();
+        string[] invited = inviteFile.Split( Common.Cache.Separator );
 		float maxScrollView = 0.0f;
 		int j = 0;
 
@@ -30,7 +31,7 @@ public class InvitationListPart : MonoBehaviour
             for (int i = 0; i < rankSum; i++)
             {
 				FivetalkDataMap.AddressMap aFivetalkUser = Common.Cache.FivetalkData.Address[i];
-                if ( -1 == System.Array.IndexOf( inviteFile.Split( Common.Cache.Separator ), aFivetalkUser.FollowerFivetalkUserID ) && aFivetalkUser.GameUserID.Equals(string.Empty) ) {
+                if ( -1 == System.Array.IndexOf( invited, aFivetalkUser.FollowerFivetalkUserID ) && aFivetalkUser.GameUserID.Equals(string.Empty) ) {
 		            rankItem[i] = ((GameObject) Instantiate(rankListPrefab));
                     rankItem[i].transform.parent = transform;
                     Vector3 pos = rankItem[i].transform.localPosition;

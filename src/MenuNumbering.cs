@@ -53,8 +53,9 @@ public class MenuNumbering {
 			translationScore /= 10;
 		}while(translationScore > 0);
 		// 前に表示した数字の上の桁が残っていれば消す
-		while( parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )) != null ){
-			parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )).GetComponent<SpriteRenderer>().sprite = null;
+		Transform rest;
+		while( ( rest = parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )) ) != null ){
+			rest.GetComponent<SpriteRenderer>().sprite = null;
 			decipher ++;
 		}
 		Reset ();

@@ -79,7 +79,7 @@ public sealed class DebugTests : IDisposable
             var reached = new bool[enemies.Length];
             var fire = new HashSet<MonsterFireBase>(Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>());
             var shots = new List<int>();   // the frames in which new enemy fire appeared
-            var shot = new List<MonsterFireBase>();
+            var fired = new List<MonsterFireBase>();
             for (int frame = 0; frame < 360; frame++)
             {
                 host.Run(HostConsole.FrameTime);
@@ -87,11 +87,11 @@ public sealed class DebugTests : IDisposable
                     reached[i] |= enemies[i] != null && Vector2.Distance(enemies[i].transform.position, places[i].transform.position) < 0.35f;
                 MonsterFireBase[] fresh = Common.GameCanvas.Container.Ammo.GetComponentsInChildren<MonsterFireBase>().Where(fire.Add).ToArray();
                 if (fresh.Length > 0) shots.Add(frame);
-                shot.AddRange(fresh);
+                fired.AddRange(fresh);
             }
             Assert.All(reached, Assert.True);
             // every shot carries its enemy's attack
-            Assert.All(shot, f => Assert.Equal(enemies[0].Status.Attack, f.Attack));
+            Assert.All(fired, f => Assert.Equal(enemies[0].Status.Attack, f.Attack));
             // Fire comes in volleys, one each Interval (the enemy table's Ratio) from the first, each over well before the next.
             int interval = Mathf.RoundToInt(Common.Cache.Tables.Enemy[enemies[0].Status.Type].Ratio / HostConsole.FrameTime);
             Assert.InRange(shots.Last() - shots[0], interval - 2, 360);
