@@ -235,9 +235,9 @@ public static class Common
 	{
 		if ( numberSprites == null || numberSprites.Length == 0 )
 		{
-			numberSprites = LoadAtrasAll( Define.Name.Atras.Number );
+			numberSprites = LoadAtlasAll( Define.Name.Atlas.Number );
 		}
-		string name = Define.Name.Atras.Number + "_" + aNumber;
+		string name = Define.Name.Atlas.Number + "_" + aNumber;
 		for ( int i = 0; i < numberSprites.Length; ++i )
 		{
 			if ( numberSprites[i] != null && numberSprites[i].name == name )
@@ -264,7 +264,7 @@ public static class Common
 	/// <summary>
 	/// アトラスのスプライトを全部読む (Resources/Texture/Atlas/名前).
 	/// </summary>
-	public static Sprite[] LoadAtrasAll( string aAtlasName )
+	public static Sprite[] LoadAtlasAll( string aAtlasName )
 	{
 		return Resources.LoadAll<Sprite>( Define.Path.Atlas + aAtlasName );
 	}

@@ -124,7 +124,7 @@ public static class Define
 		public const string GameCanvas			= "game_main_canvas";
 
 		// アトラスのオブジェクト名
-		public struct Atras
+		public struct Atlas
 		{
 			public const string Number			= "Atlas_num_0";
 			public const string UI				= "Atlas_ui_0";

@@ -1,6 +1,6 @@
 /*
  * Reads and writes text files in a subfolder of the persistent data path, passing contents through
- * AseIVUtility.Encrypt on write and Decrypt on read. GetPath creates the folder on demand, so
+ * AesIVUtility.Encrypt on write and Decrypt on read. GetPath creates the folder on demand, so
  * every call also works on a fresh install. Read throws if the file is missing.
  */
 using UnityEngine;
@@ -22,7 +22,7 @@ public class FileExtension
 	public void Write(string filename, string text)
 	{
 		var path = GetPath() + filename;
-		text = AseIVUtility.Encrypt(text);
+		text = AesIVUtility.Encrypt(text);
 		File.WriteAllText(path, text, Encoding.UTF8);
 	}
 
@@ -30,7 +30,7 @@ public class FileExtension
 	{
 		var path = GetPath() + filename;
 		var text = File.ReadAllText(path, Encoding.UTF8);
-		text = AseIVUtility.Decrypt(text);
+		text = AesIVUtility.Decrypt(text);
 		return text;
 	}
 

@@ -45,7 +45,7 @@ public class GameStatus {
 			FileExtension file = new FileExtension();
 			GameStatus status = new GameStatus();
 			status.Copy( this );
-			string xml = XmlUtility.SeializeToStringWithUtf8<GameStatus>( status );
+			string xml = XmlUtility.SerializeToStringWithUtf8<GameStatus>( status );
 			file.Write( FileName, xml );
 		}
 	}
@@ -60,7 +60,7 @@ public class GameStatus {
 				status = XmlUtility.DeserializeFromString<GameStatus>( xml );
 			} else {
 				status = new GameStatus();
-				xml = XmlUtility.SeializeToStringWithUtf8<GameStatus>( status );
+				xml = XmlUtility.SerializeToStringWithUtf8<GameStatus>( status );
 				file.Write( FileName, xml );
 			}
 			Copy( status );

@@ -48,7 +48,7 @@ public class PlayerStatus {
 			FileExtension file = new FileExtension();
 			PlayerStatus status = new PlayerStatus();
 			status.Copy( this );
-			string xml = XmlUtility.SeializeToStringWithUtf8<PlayerStatus>( status );
+			string xml = XmlUtility.SerializeToStringWithUtf8<PlayerStatus>( status );
 			file.Write( FileName, xml );
 		}
 	}
@@ -63,7 +63,7 @@ public class PlayerStatus {
 				status = XmlUtility.DeserializeFromString<PlayerStatus>( xml );
 			} else {
 				status = Newborn();
-				xml = XmlUtility.SeializeToStringWithUtf8<PlayerStatus>( status );
+				xml = XmlUtility.SerializeToStringWithUtf8<PlayerStatus>( status );
 				file.Write( FileName, xml );
 			}
 			Copy( status );

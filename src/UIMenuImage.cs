@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UIMenuImage
 {
-	private static Sprite[] UIMenuSprite = Common.LoadAtrasAll( "Atlas_ui_0" );
+	private static Sprite[] UIMenuSprite = Common.LoadAtlasAll( "Atlas_ui_0" );
 	
     private static string[] names = null;
     

@@ -12,7 +12,7 @@ public class XmlUtility
     /// <summary>
     /// FileMode.Create overwrites any existing file.
     /// </summary>
-    public static T Seialize<T>(string filename, T data)
+    public static T Serialize<T>(string filename, T data)
 	{
 		using (var fs = new FileStream(filename, FileMode.Create))
 		{
@@ -25,7 +25,7 @@ public class XmlUtility
 	/// <summary>
 	/// UTF8Encoding(false) writes no byte order mark.
 	/// </summary>
-	public static T SeializeWithUtf8<T>(string filename, T data)
+	public static T SerializeWithUtf8<T>(string filename, T data)
 	{
 		var utf8 = new UTF8Encoding(false);
 		using (var fs = new StreamWriter(filename, false, utf8))
@@ -36,7 +36,7 @@ public class XmlUtility
 		return data;
 	}
 
-	public static string SeializeToStringWithUtf8<T>(T data)
+	public static string SerializeToStringWithUtf8<T>(T data)
 	{
 		using (var textWriter = new StringWriterUTF8())
 		{
@@ -46,9 +46,9 @@ public class XmlUtility
 		}
 	}
 
-	public static byte[] SeializeToByte<T>(T data)
+	public static byte[] SerializeToByte<T>(T data)
 	{
-		return Encoding.UTF8.GetBytes(SeializeToStringWithUtf8<T>(data));
+		return Encoding.UTF8.GetBytes(SerializeToStringWithUtf8<T>(data));
 	}
 
 	/// <summary>
@@ -128,7 +128,7 @@ public class XmlUtility
 	}
 	/// <summary>
 	/// StringWriter reports UTF-16 by default; overriding Encoding makes the XML declaration say
-	/// utf-8, which matches the bytes SeializeToByte produces.
+	/// utf-8, which matches the bytes SerializeToByte produces.
 	/// </summary>
 	private class StringWriterUTF8 : StringWriter
 	{

@@ -34,7 +34,7 @@ public sealed class DebugTests : IDisposable
     public void DebugFileReadsThePlayerXmlOfDataPath()
     {
         string xml = Path.Combine(Application.dataPath, "player.xml");
-        XmlUtility.SeializeWithUtf8(xml, new PlayerStatus { Level = 4, Experience = 321 });
+        XmlUtility.SerializeWithUtf8(xml, new PlayerStatus { Level = 4, Experience = 321 });
         DebugFile debug = Place<DebugFile>("Prefabs/Debug/DebugFile");
         host.Run(HostConsole.FrameTime);
         Assert.Equal(4, debug.Player.Level);

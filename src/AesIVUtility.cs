@@ -7,7 +7,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-public static class AseIVUtility
+public static class AesIVUtility
 {
 	// 256bit の鍵と 128bit の IV
 	private const string Key	= "q7Hf2LzR9wXc4VbN8mKp3TgY6dSa1JeU";
