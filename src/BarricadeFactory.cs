@@ -114,9 +114,9 @@ public class BarricadeFactory : MonoBehaviour{
 				}
 			}
 			
-			int num1 = UnityEngine.Random.Range(0, 100);
+			int roll = UnityEngine.Random.Range(0, 100);
 			// Range(0, 100) yields 0 to 99, so 69 of 100 calls spawn a coin.
-			if (num1 > 30) {
+			if (roll > 30) {
 				CreateCoin(axis);
 			}
 			
@@ -128,27 +128,27 @@ public class BarricadeFactory : MonoBehaviour{
 		float x;
 		float y = 11.4F;
 		float z = 0F;
-		int num1;
+		int roll;
 		// Coins avoid the barricade. Axis -1 (barricade at x -6) gives x 0, 2 or 4, and axis 1
 		// gives -4, -2 or 0. Axis 0 gives 4 or -4, and no barricade gives -4 to 4 in steps of 2.
 		switch (axis) {
 		case -1:
 			// −１なら０～２の範囲で出す
-			num1 = Random.Range (0, 3);
-			x = num1 * 2;
+			roll = Random.Range (0, 3);
+			x = roll * 2;
 			break;
 		case 0:
-			num1 = Random.Range(0, 100);
-			x = num1 > 50 ? 4F : -4F;
+			roll = Random.Range(0, 100);
+			x = roll > 50 ? 4F : -4F;
 			break;
 		case 1:
 			// １なら－２～０なら０～２の範囲で出す
-			num1 = Random.Range(-2, 1);
-			x = num1 * 2;
+			roll = Random.Range(-2, 1);
+			x = roll * 2;
 			break;
 		default:
-			num1 = UnityEngine.Random.Range(-2, 3);
-			x = num1 * 2;
+			roll = UnityEngine.Random.Range(-2, 3);
+			x = roll * 2;
 			break;
 		}
 		

@@ -32,8 +32,8 @@ public class BarricadeScript : MonoBehaviour{
 		} else{
 			// ポーズ中でない限り処理を継続する
 			if (GameStateScript.IsPlay()){
-				float feverDiv = (GameStateScript.IsFever == true) ? 3F : 1F;
-				_transform.Translate(0F, (-1.5F / Speed) * Time.deltaTime * feverDiv, 0F);
+				float feverFactor = (GameStateScript.IsFever == true) ? 3F : 1F;
+				_transform.Translate(0F, (-1.5F / Speed) * Time.deltaTime * feverFactor, 0F);
 			}
 		}
 	}

@@ -30,7 +30,7 @@ public class Bomb : FriendlyFire{
 	}
 
 	protected virtual void CreateBlast(Vector3 position){
-		GameObject bulletObj = Common.LoadGameObject(Blast, position, Quaternion.identity);
-		bulletObj.transform.parent = Common.GameCanvas.Container.Ammo.transform;
+		GameObject blast = Common.LoadGameObject(Blast, position, Quaternion.identity);
+		blast.transform.parent = Common.GameCanvas.Container.Ammo.transform;
 	}
 }

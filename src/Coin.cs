@@ -47,8 +47,8 @@ public class Coin : MonoBehaviour {
 	// 獲得
 	public virtual void Contact (Vector3 v) {
 		if (this.GetEffect != null) {
-			GameObject bullet4 = Common.LoadGameObject(this.GetEffect, v.x, v.y, v.z, Quaternion.identity);
-			bullet4.transform.parent = Common.GameCanvas.Container.Effect.transform;
+			GameObject effect = Common.LoadGameObject(this.GetEffect, v.x, v.y, v.z, Quaternion.identity);
+			effect.transform.parent = Common.GameCanvas.Container.Effect.transform;
 		}
 		Common.Sound.playSE(Common.Sound.GetSoundFileName(34));
 		Scoring.SetMonsterScore(Score);

@@ -519,7 +519,7 @@ public class ConnectionManager : MonoBehaviour
 		if (result.success)
 		{
 			int heart = HeartReceiver.Instance.GetHeart(message);
-			HeartReceiver.Instance.ProccessType(message);
+			HeartReceiver.Instance.ProcessType(message);
 			parameter["changeHeart"] = heart.ToString();
 		}
 	}

@@ -22,7 +22,7 @@ public static class Define
 		/// <summary>
 		/// Packs date, time and milliseconds into 17 digits with no separators.
 		/// </summary>
-		public const string yyyyMMddhhmmssfff	= "yyyyMMddHHmmssfff";
+		public const string yyyyMMddHHmmssfff	= "yyyyMMddHHmmssfff";
 	}
 
 	////////////////////////////////////////////////////////
@@ -141,7 +141,7 @@ public static class Define
 			/// Unlike its neighbours, this is a slash-separated child path rather than a single
 			/// object name.
 			/// </summary>
-			public const string ChainlResult	= "chain/number/text";
+			public const string ChainResult	= "chain/number/text";
 			public const string Health 			= "health";
 			public const string Chain 			= "chain";
 		}

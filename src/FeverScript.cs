@@ -58,7 +58,7 @@ public class FeverScript : MonoBehaviour
 
         Missile missile = clone.GetComponent<Missile>();
         missile.Fever = this;
-        missile.Control.Target = RandamDefaultTarget();
+        missile.Control.Target = RandomDefaultTarget();
         MainCharacter player = GetComponentInParent<MainCharacter>();
         if (player != null)
         {
@@ -75,7 +75,7 @@ public class FeverScript : MonoBehaviour
     /// ミサイルの目標を無作為に選びます. 出撃中の敵がいればその中から、いなければ既定の目標から.
     /// </summary>
     /// <returns>目標. 何も無ければ null.</returns>
-    public GameObject RandamDefaultTarget()
+    public GameObject RandomDefaultTarget()
     {
         GameObject target = null;
         if (Common.GameCanvas.Formation != null)

@@ -82,7 +82,7 @@ public class FormationScript : MonoBehaviour
     /// </summary>
     public void Positioning(FormationKind aFarm)
     {
-        var test = true;
+        var allReady = true;
         foreach (var p in aFarm.Position)
         {
             if (p != null)
@@ -90,12 +90,12 @@ public class FormationScript : MonoBehaviour
                 var script = p.GetComponent<MonsterScript>();
                 if (! (script.Control.State == MonsterScript.StateKind.Ready))
                 {
-                    test = false;
+                    allReady = false;
                     break;
                 }
             }
         }
-        if (test)
+        if (allReady)
         {
             foreach (var p in aFarm.Position)
             {
@@ -120,7 +120,7 @@ public class FormationScript : MonoBehaviour
                 if (enemyObject != null)
                 {
                     var monster = enemyObject.GetComponent<MonsterScript>();
-                    monster.Pause(aEnabled);
+                    monster.SetMoving(aEnabled);
                 }
             }
         }
@@ -134,11 +134,11 @@ public class FormationScript : MonoBehaviour
         GameObject obj = null;
         if (Farm.Count > 0)
         {
-            int number1 = UnityEngine.Random.Range(0, Farm.Count);
-            if (Farm[number1].Position.Count > 0)
+            int farmIndex = UnityEngine.Random.Range(0, Farm.Count);
+            if (Farm[farmIndex].Position.Count > 0)
             {
-                int number2 = UnityEngine.Random.Range(0, Farm[number1].Position.Count);
-                obj = Farm[number1].Position[number2].gameObject;
+                int positionIndex = UnityEngine.Random.Range(0, Farm[farmIndex].Position.Count);
+                obj = Farm[farmIndex].Position[positionIndex].gameObject;
             }
         }
         return obj;

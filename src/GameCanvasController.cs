@@ -177,10 +177,10 @@ public class GameCanvasController : CanvasController
 
     protected virtual WindowBase CreateWindow(WindowHangar hangar)
     {
-        GameObject gameObject = Instantiate(hangar.Canvas.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
-        CanvasController canvas = gameObject.GetComponent<CanvasController>();
+        GameObject canvasObject = Instantiate(hangar.Canvas.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+        CanvasController canvas = canvasObject.GetComponent<CanvasController>();
         canvas.Window.transform.SetParent(transform, false);
-        Destroy(gameObject);
+        Destroy(canvasObject);
         return canvas.Window;
     }
 }

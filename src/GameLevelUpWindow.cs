@@ -11,18 +11,18 @@ public class GameLevelUpWindow : WindowBase
     private void Start()
     {
         int attackBefore = Common.Cache.Players.Attack;
-        int heartBefore = Common.Cache.Players.Health;
+        int healthBefore = Common.Cache.Players.Health;
         while (Common.Cache.Players.IsGrowth())
         {
             Common.Cache.Players.LevelUp();
         }
         Common.Cache.Players.Save();
         int attackAfter = Common.Cache.Players.Attack;
-        int heartAfter = Common.Cache.Players.Health;
+        int healthAfter = Common.Cache.Players.Health;
 
         Level.text = "Lv." + Common.Cache.Players.Level;
         AttackBonus.text = "攻撃力 + " + (attackAfter - attackBefore);
-        ScoreBonus.text = "体力 + " + (heartAfter - heartBefore);
+        ScoreBonus.text = "体力 + " + (healthAfter - healthBefore);
 
         if (Controller as GameCanvasController) {
             GameCanvasController canvas = Controller as GameCanvasController;

@@ -18,7 +18,7 @@ public class HeartController : MonoBehaviour
     {
         //スタミナ取得
         CheckStockHeart();
-        CalculateRecovertTime();
+        CalculateRecoveryTime();
         //1秒間隔で呼ぶ
         InvokeRepeating ("CoroutineDispRecovTime", 1.0f, 1.0f);
     }
@@ -66,7 +66,7 @@ public class HeartController : MonoBehaviour
     /// <summary>
     /// ハート回復時間のチェック
     /// </summary>
-    private void CalculateRecovertTime()
+    private void CalculateRecoveryTime()
     {
         SaveDataManager SaveMg = SaveDataManager.Instance;
 
@@ -83,7 +83,7 @@ public class HeartController : MonoBehaviour
 
         //前回回復時間を取得
         DateTime TempRecovTime = DateTime.Parse( SaveMg.GetRecoveryTime() );
-        DateTime curen_time = DateTime.Now;
+        DateTime currentTime = DateTime.Now;
 
         //1stockの回復にするために使用
         TimeSpan need_time = new TimeSpan(0, 0, need_recover_time);
@@ -96,7 +96,7 @@ public class HeartController : MonoBehaviour
 
             if ( SaveMg.GetHeart() >= 5)
             {
-                recovTime = curen_time;
+                recovTime = currentTime;
 
                 time_calculate_comp = true;
                 break;
@@ -106,7 +106,7 @@ public class HeartController : MonoBehaviour
             DateTime temp = TempRecovTime + need_time;
 
             //現在時間を取得
-            if (curen_time > recovTime)
+            if (currentTime > recovTime)
             {
                 //ハートを１つ回復
                 SaveMg.SaveHeart(SaveMg.GetHeart() + 1);
@@ -116,7 +116,7 @@ public class HeartController : MonoBehaviour
             }
 
             // その時間以前なら
-            if (temp >= curen_time)
+            if (temp >= currentTime)
             {
                 time_calculate_comp = true;
 
@@ -320,7 +320,7 @@ public class HeartController : MonoBehaviour
 
 
         //回復時間を計算しなおす
-        CalculateRecovertTime();
+        CalculateRecoveryTime();
         CheckStockHeart();
                 
         //1秒間隔で呼ぶ

@@ -66,13 +66,13 @@ public class HeartReceiver {
 		List<int> receive = new List<int>();
 		for(int i = 0 ; i < messageList.Count ; i ++ )
 		{
-			if(ProccessType(messageList[i]))
+			if(ProcessType(messageList[i]))
 			receive.Add(i);
 		}
 		return receive;
 	}
 
-	public bool ProccessType(MessageList messageList)
+	public bool ProcessType(MessageList messageList)
 	{
 
 		string type = messageList.type;

@@ -126,8 +126,8 @@ public class ItemSelectDialogScreen : UIMenu
 
 		public override void SetScreen()
 		{
-				GameObject enemy = UnityEngine.Object.Instantiate((GameObject)( Resources.Load("Ui/UI__ItemSelect")))as GameObject;
-				enemy.SetActive(true);	
+				GameObject itemSelectView = UnityEngine.Object.Instantiate((GameObject)( Resources.Load("Ui/UI__ItemSelect")))as GameObject;
+				itemSelectView.SetActive(true);	
 
 
 		}
@@ -278,7 +278,7 @@ public class ItemSelectDialogScreen : UIMenu
 
 		}
 
-		void SetSelctedItem(ItemButton itembtn, ref int haveitem, bool val)
+		void SetSelectedItem(ItemButton itembtn, ref int haveitem, bool val)
 		{ 
 				if (val) {
 						if (haveitem > 0) {
@@ -366,33 +366,33 @@ public class ItemSelectDialogScreen : UIMenu
 
 		void Item01ButtonOnClick(bool val)
 		{
-				SetSelctedItem (Item01, ref Common.Cache.Game.HaveItem01, val);
+				SetSelectedItem (Item01, ref Common.Cache.Game.HaveItem01, val);
 		}
 		void Item02ButtonOnClick(bool val)
 		{
-				SetSelctedItem (Item02, ref Common.Cache.Game.HaveItem02, val);
+				SetSelectedItem (Item02, ref Common.Cache.Game.HaveItem02, val);
 		}
 		void Item03ButtonOnClick(bool val)
 		{
-				SetSelctedItem (Item03, ref Common.Cache.Game.HaveItem03, val);
+				SetSelectedItem (Item03, ref Common.Cache.Game.HaveItem03, val);
 		}
 		
 		void Item05ButtonOnClick(bool val)
 		{
 
-				SetSelctedItem (Item05, ref Common.Cache.Game.HaveItem05, val);		
+				SetSelectedItem (Item05, ref Common.Cache.Game.HaveItem05, val);		
 
 		}
 		void Item06ButtonOnClick(bool val)
 		{
 
-				SetSelctedItem (Item06, ref Common.Cache.Game.HaveItem06, val);	
+				SetSelectedItem (Item06, ref Common.Cache.Game.HaveItem06, val);	
 
 		}
 		void Item07ButtonOnClick(bool val)
 		{
 				
-				SetSelctedItem (Item07, ref  Common.Cache.Game.HaveItem07, val);	
+				SetSelectedItem (Item07, ref  Common.Cache.Game.HaveItem07, val);	
 				
 		}
 

@@ -8,7 +8,7 @@ public class LoadImageClass : MonoBehaviour
 	//画像のURLを入れてください。
 	string image_url = "http://images.example/img/member/search/148/03.jpg";
 	//新しく画像を作って入れておく場所がここ。
-	Texture2D textureURL = new Texture2D (0, 0);	
+	Texture2D texture = new Texture2D (0, 0);	
 
 	public void LoadImage( string url ) {
 		image_url = url;
@@ -17,7 +17,7 @@ public class LoadImageClass : MonoBehaviour
 
 	IEnumerator LoadImageUrl()
 	{
-		// WWWオブジェクトでtextureURLに画像を読み込み
+		// WWWオブジェクトでtextureに画像を読み込み
 		WWW	www = new WWW(image_url);
 		yield return www;
 		
@@ -37,14 +37,14 @@ public class LoadImageClass : MonoBehaviour
 			if (www.error == null)
 			{
 				// 5) WWWから Texture2D を取得して本物の画像を得て
-				www.LoadImageIntoTexture(textureURL);                
-				// 上記のtextureURLの画像から新しくSpriteを作って、objのImageに入る。
-				Sprite spriten = Sprite.Create(textureURL,new Rect(0,0,textureURL.width,textureURL.height),new Vector2(0.5f,0.5f));
+				www.LoadImageIntoTexture(texture);                
+				// 上記のtextureの画像から新しくSpriteを作って、objのImageに入る。
+				Sprite sprite = Sprite.Create(texture,new Rect(0,0,texture.width,texture.height),new Vector2(0.5f,0.5f));
 				
 				Bounds boundOriginal = this.gameObject.GetComponent<SpriteRenderer> ().sprite.bounds;
 				Vector3 scale = this.gameObject.transform.localScale;
 				//新しく書き換え。
-				this.gameObject.GetComponent<SpriteRenderer> ().sprite = spriten;
+				this.gameObject.GetComponent<SpriteRenderer> ().sprite = sprite;
 				Bounds boundNow = this.gameObject.GetComponent<SpriteRenderer> ().sprite.bounds;
 				this.gameObject.transform.localScale = new Vector3( ( scale.x * (boundOriginal.size.x / boundNow.size.x) ), ( scale.y * (boundOriginal.size.y / boundNow.size.y) ), 1);
 			}

@@ -195,13 +195,13 @@ public class MainCharacter : MonoBehaviour
 			if (!GameStateScript.IsFever)
 			{
 				var monster = other.GetComponent<MonsterScript>();
-				var hp = monster.Status.Attack;
+				var damage = monster.Status.Attack;
 
 				if (!monster.IsBoss)
 					monster.HitAmmo(50000);
 				if (Status == HeroStatus.Normal)
 					StartCoroutine(Method.Penalty);
-				Common.GameCanvas.Windows.Main.RemoveHealth(hp, false);
+				Common.GameCanvas.Windows.Main.RemoveHealth(damage, false);
 			}
 			break;
 

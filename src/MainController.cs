@@ -77,11 +77,11 @@ public class MainController :  MonoBehaviour
 
 	void Awake()
 	{
-		var plugger = GameObject.Find("ply_0");
-		if (null != plugger)
+		var playerObject = GameObject.Find("ply_0");
+		if (null != playerObject)
 		{
-			_transform = plugger.transform;
-			player = plugger.GetComponent<MainCharacter>();
+			_transform = playerObject.transform;
+			player = playerObject.GetComponent<MainCharacter>();
 		}
 	}
 
@@ -166,22 +166,22 @@ public class MainController :  MonoBehaviour
 				{
 					n = this.moveSpeed * 0;
 				}
-				var ww = this.registerPosition - this.currentPosition;
-				float aa = Mathf.Abs(ww.y);
+				var dragDelta = this.registerPosition - this.currentPosition;
+				float verticalDrag = Mathf.Abs(dragDelta.y);
 
 				// シールドを作る動き.
-				if (this.time < 1 && aa > 0.05f)
+				if (this.time < 1 && verticalDrag > 0.05f)
 				{
 					// 上昇か下降かのチェック.
 					switch (state)
 					{
 						case PositionKind.None:
-							state = (ww.y > 0) ? PositionKind.Down : PositionKind.Up;
+							state = (dragDelta.y > 0) ? PositionKind.Down : PositionKind.Up;
 							break;
 
 						// 一回上昇した時.
 						case PositionKind.Up:
-							if (ww.y > 0)
+							if (dragDelta.y > 0)
 							{
 								this.time = 0;
 								state = PositionKind.Down;
@@ -191,7 +191,7 @@ public class MainController :  MonoBehaviour
 
 						// 一回下降した時.
 						case PositionKind.Down:
-							if (ww.y < 0)
+							if (dragDelta.y < 0)
 							{
 								this.time = 0;
 								state = PositionKind.Up;
@@ -206,7 +206,7 @@ public class MainController :  MonoBehaviour
 				}
 
 				// ゲーム画面より外にいかないように.
-				this._v.x -= ww.x * n * 0.02f;
+				this._v.x -= dragDelta.x * n * 0.02f;
 				this._v.x = (-5.5f <= (float)this._v.x) ? ((this._v.x <= 5.5f) ? this._v.x : 5.5f) : -5.5f;
 				if (this._transform != null)
 				{

@@ -18,12 +18,12 @@ public class MenuNumbering {
 	static public GameObject objectFactory		= null;
 
 	static public void ShowNumber(GameObject parent, int score ){
-		int translationScore = score;
-		int decipher = 1;
+		int remaining = score;
+		int digitPosition = 1;
 		do{
-			int rank = translationScore % 10;
+			int digit = remaining % 10;
 			GameObject newObject;
-			if( parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )) == null){
+			if( parent.transform.FindChild(parent.name + string.Empty +( digitPosition - 1 )) == null){
 				if(resourceObject != null){
 					newObject = Object.Instantiate(resourceObject) as GameObject;
 				}else{
@@ -31,32 +31,32 @@ public class MenuNumbering {
 				}
 				newObject.AddComponent("SpriteRenderer");
 				newObject.transform.parent = parent.transform;
-				newObject.name = parent.name + string.Empty + ( decipher - 1 );
+				newObject.name = parent.name + string.Empty + ( digitPosition - 1 );
 				newObject.transform.localScale = new Vector2(scale,scale);
 				newObject.GetComponent<SpriteRenderer>().color = color;
 				newObject.GetComponent<SpriteRenderer>().sortingOrder = 0;
 				newObject.layer = LayerMask.NameToLayer(nameLayer);
 				if(mode == 0){
-					newObject.transform.localPosition = new Vector3( - ( decipher - 1 ) * 0.25f,0,0);
-					AdjustCenterNumber( decipher , parent );
+					newObject.transform.localPosition = new Vector3( - ( digitPosition - 1 ) * 0.25f,0,0);
+					AdjustCenterNumber( digitPosition , parent );
 				}else if(mode == 1){
-					newObject.transform.localPosition = new Vector3( - ( decipher - 1 ) * 0.5f,0,0);
+					newObject.transform.localPosition = new Vector3( - ( digitPosition - 1 ) * 0.5f,0,0);
 				}else if(mode == 2){
 					newObject.transform.localPosition = new Vector3( 0,0,0);
-					AdjustRightNumber( decipher , parent );
+					AdjustRightNumber( digitPosition , parent );
 				}
 			}else{
-				newObject = parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )).gameObject;
+				newObject = parent.transform.FindChild(parent.name + string.Empty +( digitPosition - 1 )).gameObject;
 			}
-			decipher ++;
-			showOneDigit(newObject,rank);
-			translationScore /= 10;
-		}while(translationScore > 0);
+			digitPosition ++;
+			showOneDigit(newObject,digit);
+			remaining /= 10;
+		}while(remaining > 0);
 		// 前に表示した数字の上の桁が残っていれば消す
 		Transform rest;
-		while( ( rest = parent.transform.FindChild(parent.name + string.Empty +( decipher - 1 )) ) != null ){
+		while( ( rest = parent.transform.FindChild(parent.name + string.Empty +( digitPosition - 1 )) ) != null ){
 			rest.GetComponent<SpriteRenderer>().sprite = null;
-			decipher ++;
+			digitPosition ++;
 		}
 		Reset ();
 	}
@@ -73,16 +73,16 @@ public class MenuNumbering {
 		newObject.GetComponent<SpriteRenderer>().sprite = Common.SpriteNumber( var );
 	}
 
-	static private void AdjustCenterNumber(int var , GameObject newObject ){
-		for(int i = 0; i < var ;i++ ){
-			GameObject workObject = newObject.transform.FindChild(newObject.name + string.Empty + i).gameObject;
+	static private void AdjustCenterNumber(int digitCount , GameObject parent ){
+		for(int i = 0; i < digitCount ;i++ ){
+			GameObject workObject = parent.transform.FindChild(parent.name + string.Empty + i).gameObject;
 			workObject.transform.localPosition = new Vector3( workObject.transform.localPosition.x + 0.25f , workObject.transform.localPosition.y , 0 );
 		}
 	}
 
-	static private void AdjustRightNumber(int var , GameObject newObject ){
-		for(int i = 0; i < var ;i++ ){
-			GameObject workObject = newObject.transform.FindChild(newObject.name + string.Empty + i).gameObject;
+	static private void AdjustRightNumber(int digitCount , GameObject parent ){
+		for(int i = 0; i < digitCount ;i++ ){
+			GameObject workObject = parent.transform.FindChild(parent.name + string.Empty + i).gameObject;
 			workObject.transform.localPosition = new Vector3( workObject.transform.localPosition.x + ( 0.5f ) , workObject.transform.localPosition.y , 0 );
 		}
 	}

@@ -46,7 +46,7 @@ public class Missile : FriendlyFire
 		if (Control.Target != null){
 			SetRotate();
 		} else{
-			Control.Target = Fever.RandamDefaultTarget();
+			Control.Target = Fever.RandomDefaultTarget();
 		}
 		if(_transform.position.y < -10.5F || _transform.position.y > 10.5F || _transform.position.x > 7.5F || _transform.position.x < -7.5F){
 			//　軌跡のパーティクルを放置して消す。
@@ -67,7 +67,7 @@ public class Missile : FriendlyFire
 			case "breakable":
 				MonsterBase monster = other.GetComponent<MonsterBase>();
 				monster.HitAmmo(Damage);
-				Control.Target = Fever.RandamDefaultTarget ();
+				Control.Target = Fever.RandomDefaultTarget ();
 				break;
 		}
 	}

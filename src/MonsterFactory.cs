@@ -220,14 +220,14 @@ public class MonsterFactory : MonoBehaviour
 		//作成されるモンスターの位置を参照して持ってくる
 		EntityStage.Param model = Common.Cache.Tables.Stage.AreaAt(_stage)[aWave];
 
-		int[] params_ = new int[]{ model.Enemy1, model.Enemy2, model.Enemy3, model.Enemy4, model.Enemy5 };
+		int[] enemyTypes = new int[]{ model.Enemy1, model.Enemy2, model.Enemy3, model.Enemy4, model.Enemy5 };
 
 		int count = 0;
-		for ( int i = 0; i < params_.Length; ++ i )
+		for ( int i = 0; i < enemyTypes.Length; ++ i )
 		{
-			if ( params_[i] >= 0 )
+			if ( enemyTypes[i] >= 0 )
 			{
-				GameObject clone = CreateEnemy( params_[i] );
+				GameObject clone = CreateEnemy( enemyTypes[i] );
 
 				//インスタンス化したオブジェクトに編隊の情報を送る
 				MonsterScript monsterScript = clone.GetComponent<MonsterScript>();

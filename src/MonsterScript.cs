@@ -282,9 +282,9 @@ public abstract class MonsterScript : MonsterBase
 				Vector3 posi = _transform.position;
 				
 				GameObject tempObj = Common.LoadGameObject(Shoot.Ammo, posi.x, posi.y, posi.z, Quaternion.identity);
-				MonsterFire aim = tempObj.GetComponent<MonsterFire>();
-				aim.transform.parent = Common.GameCanvas.Container.Ammo.transform;
-				aim.Attack = Status.Attack;
+				MonsterFire fire = tempObj.GetComponent<MonsterFire>();
+				fire.transform.parent = Common.GameCanvas.Container.Ammo.transform;
+				fire.Attack = Status.Attack;
 				// The AmmoKind value is used as the sound index, so its member order matters.
 				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Shoot.Type));
 			}
@@ -296,18 +296,18 @@ public abstract class MonsterScript : MonsterBase
 	/// <summary>
 	/// true restores the stored velocity scaled only by the slow factor; false freezes the body.
 	/// </summary>
-	public void Pause(bool aEnable)
+	public void SetMoving(bool aEnable)
 	{
 		if (aEnable)
 		{
-			rigidbody2D.velocity = Control.Direction * IsSlow();
+			rigidbody2D.velocity = Control.Direction * SlowFactor();
 		}
 		else
 		{
 			rigidbody2D.velocity = Vector2.zero;
 		}
 	}
-	protected float IsSlow()
+	protected float SlowFactor()
 	{
 		return (GameStateScript.State == GameStateScript.StateKind.Slow) ? 0.5f : 1;
 	}
@@ -466,8 +466,8 @@ public abstract class MonsterScript : MonsterBase
 	{
 		Control.Direction.x = Mathf.Cos(aAngle * Mathf.Deg2Rad) * speed;
 		Control.Direction.y = Mathf.Sin(aAngle * Mathf.Deg2Rad) * speed;
-		float tempForLevel2 = GameStateScript.IsFever ? 1.5f : 1f;
-		rigidbody2D.velocity = Control.Direction * IsSlow() * tempForLevel2;
+		float feverFactor = GameStateScript.IsFever ? 1.5f : 1f;
+		rigidbody2D.velocity = Control.Direction * SlowFactor() * feverFactor;
 	}
 	#endregion
 

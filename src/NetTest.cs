@@ -53,7 +53,7 @@ public class NetTest : MonoBehaviour
 	{
 		string url = ( keyData != null ) ? CreateFormUrl(aUrl, keyData) : aUrl;
 		WWW www = new WWW(url, null, QuasaNoHeaders);
-		yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, timeOut));
+		yield return StartCoroutine(ResponseCheckForTimeOutWWW(www, timeOut));
 
 		string result = !www.isDone ? OriginalError( "timeout" ) : ( www.error == null ) ? www.text : www.error;
 		LoginDataMap loginDataMap = new LoginDataMap(result);
@@ -73,7 +73,7 @@ public class NetTest : MonoBehaviour
 	{
 		string url = ( keyData != null ) ? CreateFormUrl(aUrl, keyData) : aUrl;
 		WWW www = new WWW(url, null, QuasaNoHeaders);
-		yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, timeOut));
+		yield return StartCoroutine(ResponseCheckForTimeOutWWW(www, timeOut));
 
 		string result = !www.isDone ? OriginalError( "timeout" ) : ( www.error == null ) ? www.text : www.error;
 		RankingDataMap rankingDataMap = new RankingDataMap(result);
@@ -94,7 +94,7 @@ public class NetTest : MonoBehaviour
 	{
 		string url = ( keyData != null ) ? CreateFormUrl(aUrl, keyData) : aUrl;
 		WWW www = new WWW(url, null, QuasaNoHeaders);
-		yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, timeOut));
+		yield return StartCoroutine(ResponseCheckForTimeOutWWW(www, timeOut));
 
 		string result = !www.isDone ? OriginalError( "timeout" ) : ( www.error == null ) ? www.text : www.error;
 		FivetalkDataMap fivetalkDataMap = new FivetalkDataMap(result);
@@ -165,7 +165,7 @@ public class NetTest : MonoBehaviour
 	/// </summary>
 	/// <param name="www">Www.</param>
 	/// <param name="timeout">Timeout.</param>
-	private IEnumerator ResponceCheckForTimeOutWWW(WWW www, float timeout)
+	private IEnumerator ResponseCheckForTimeOutWWW(WWW www, float timeout)
 	{
 		_waitingTime = 0;
 		float requestTime = Time.time;

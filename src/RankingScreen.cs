@@ -20,9 +20,9 @@ public class RankingScreen : UIMenu {
         rankingUIHeader = rankingUI ["UIHeader"];
         GameObject go = Object.Instantiate (UIMenuPrefab.GetPrefabMenuList ("ranking")) as GameObject;
         go.transform.parent = UIBody.transform;
-        RankingListPart sss = go.GetComponentInChildren<RankingListPart> ();
-        sss.callback = SendHeartButtonOnClick;
-        sss.StartListAnimation ();
+        RankingListPart rankingList = go.GetComponentInChildren<RankingListPart> ();
+        rankingList.callback = SendHeartButtonOnClick;
+        rankingList.StartListAnimation ();
         GameObject.Find ("MenuUIManager").GetComponent<UIAnimationController> ().SetAnimation (UIBody);
         SetButton ();
         GameObject.Find ("MenuUIManager").GetComponent<UIMenuController> ().DeleteWhite ();

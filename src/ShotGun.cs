@@ -12,10 +12,10 @@ public class ShotGun : FriendlyFire{
 	/// <summary>
 	/// 回転スピード
 	/// </summary>
-	private float rotetaSpeed;
+	private float rotateSpeed;
 	
 	protected virtual void Start(){
-		rotetaSpeed = Random.Range(-60F, 60F);
+		rotateSpeed = Random.Range(-60F, 60F);
 		
 		if (Order == 0){
 			float x = _transform.position.x;
@@ -41,7 +41,7 @@ public class ShotGun : FriendlyFire{
 	protected override void Update(){
 		// ポーズ中でない限り処理を継続する
 		if (GameStateScript.State != GameStateScript.StateKind.Pause){
-			Core.transform.Rotate(0, 0, rotetaSpeed * Time.deltaTime);
+			Core.transform.Rotate(0, 0, rotateSpeed * Time.deltaTime);
 			// Translate works in local space, so the tilt set in Start decides each pellet's
 			// direction.
 			_transform.Translate(0F, (1.5F / Speed) * Time.deltaTime, 0F);
@@ -59,11 +59,11 @@ public class ShotGun : FriendlyFire{
 				// Only the collider is disabled, so the pellet keeps flying but cannot hit again.
 				// A surviving non-boss monster is knocked 1.5 upward.
 				GetComponent<BoxCollider2D>().enabled = false;
-				MonsterScript monst = other.GetComponent<MonsterScript>();
-				monst.HitAmmo(Damage);
-				if (monst.IsBoss == false && monst.Status.Health > 0){
-					Transform monoTra = monst.gameObject.transform;
-					monoTra.position = new Vector3(monoTra.position.x, monoTra.position.y + 1.5F, 0);
+				MonsterScript monster = other.GetComponent<MonsterScript>();
+				monster.HitAmmo(Damage);
+				if (monster.IsBoss == false && monster.Status.Health > 0){
+					Transform monsterTransform = monster.gameObject.transform;
+					monsterTransform.position = new Vector3(monsterTransform.position.x, monsterTransform.position.y + 1.5F, 0);
 				}
 				break;
 		}

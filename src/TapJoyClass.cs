@@ -24,7 +24,7 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 	/// The current preloaded video event; it is replaced by a fresh instance after each of its
 	/// displays ends.
 	/// </summary>
-	private TapjoyEvent diectPlayEvent;
+	private TapjoyEvent directPlayEvent;
 	private TapjoyEvent sampleEvent;
 	
 	void Start(){
@@ -44,17 +44,17 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 
 		// Options passed with the connect request; the keys differ per platform, which is why
 		// Android and iOS fill them separately.
-		var consentObj = new System.Collections.Generic.Dictionary<string, object>();
+		var connectOptions = new System.Collections.Generic.Dictionary<string, object>();
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			consentObj.Add(ENABLE_LOGGING_ANDROID, true);
-			TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_ANDROID_APP_ID", "YOUR_TAPJOY_SECRET_KEY", consentObj);
+			connectOptions.Add(ENABLE_LOGGING_ANDROID, true);
+			TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_ANDROID_APP_ID", "YOUR_TAPJOY_SECRET_KEY", connectOptions);
 		}
 		else if(Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			consentObj.Add(ENABLE_LOGGING_IOS, true);
-			consentObj.Add("TJC_OPTION_COLLECT_MAC_ADDRESS", "1");
-			TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_IOS_APP_ID", "YOUR_TAPJOY_SECRET_KEY", consentObj);
+			connectOptions.Add(ENABLE_LOGGING_IOS, true);
+			connectOptions.Add("TJC_OPTION_COLLECT_MAC_ADDRESS", "1");
+			TapjoyPlugin.RequestTapjoyConnect("YOUR_TAPJOY_IOS_APP_ID", "YOUR_TAPJOY_SECRET_KEY", connectOptions);
 		}
 	}
 	
@@ -146,11 +146,11 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 		
 		// preload ads, right away in this example
 		// 広告リクエストをアプリの起動直後に送ります。
-		diectPlayEvent = new TapjoyEvent("video_unit", this);
+		directPlayEvent = new TapjoyEvent("video_unit", this);
 		// Preloading requests content ahead of display; SendEventSucceeded and ContentIsReady on
 		// this object report the outcome.
-		diectPlayEvent.EnablePreload(true);
-		diectPlayEvent.Send();
+		directPlayEvent.EnablePreload(true);
+		directPlayEvent.Send();
 	}
 	
 	
@@ -304,10 +304,10 @@ public class TapJoyClass : MonoBehaviour, ITapjoyEvent
 		Log.D("C#: ContentDidDisappear for event: "+tapjoyEvent.GetName());
 		// Matches by name, so whenever a "video_unit" event closes, a new preloaded request is
 		// sent and one video stays ready for the next display.
-		if(tapjoyEvent.GetName() == diectPlayEvent.GetName()){
-			diectPlayEvent = new TapjoyEvent("video_unit", this);
-			diectPlayEvent.EnablePreload(true);
-			diectPlayEvent.Send();
+		if(tapjoyEvent.GetName() == directPlayEvent.GetName()){
+			directPlayEvent = new TapjoyEvent("video_unit", this);
+			directPlayEvent.EnablePreload(true);
+			directPlayEvent.Send();
 		}
 	}
 	
