@@ -58,7 +58,7 @@ public class Enemy20 : MonsterScript
                         }
                         else
                         {
-                            Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)].gameObject;
+                            Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)];
                         }
                     }
                 }

@@ -62,7 +62,7 @@ public class Enemy21 : MonsterScript
                     }
                     else
                     {
-                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)].gameObject;
+                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)];
                     }
                 }
             }

@@ -69,7 +69,7 @@ public class Enemy22 : MonsterScript
                     }
                     else
                     {
-                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)].gameObject;
+                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)];
                     }
                 }
             }

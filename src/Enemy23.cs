@@ -67,7 +67,7 @@ public class Enemy23 : MonsterScript
                     }
                     else
                     {
-                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)].gameObject;
+                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)];
                     }
                 }
             }

@@ -85,7 +85,7 @@ public class Enemy24 : MonsterScript
                     }
                     else
                     {
-                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)].gameObject;
+                        Control.Target = Unit.Formation.Model[3].Position[UnityEngine.Random.Range(0, 5)];
                     }
                 }
             }

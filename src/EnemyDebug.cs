@@ -116,7 +116,7 @@ public class EnemyDebug : MonoBehaviour {
 
 	GameObject CreateEnemy(int type) {
 		int x = UnityEngine.Random.Range(-2,3);
-		float wx = (float)x * 1.92f / 2.0f;
+		float wx = x * 1.92f / 2.0f;
 		float wy = 11.4f;
 		float wz = 0f;
 		GameObject monster = Common.LoadGameObject(Enemy[type], wx, wy, wz, Quaternion.identity);

@@ -41,7 +41,7 @@ public class FormationScript : MonoBehaviour
         Farm = new List<FormationKind>();
         if (Target == null)
         {
-            Target = GameObject.Find("ply_0").gameObject;
+            Target = GameObject.Find("ply_0");
         }
     }
     
@@ -138,7 +138,7 @@ public class FormationScript : MonoBehaviour
             if (Farm[farmIndex].Position.Count > 0)
             {
                 int positionIndex = UnityEngine.Random.Range(0, Farm[farmIndex].Position.Count);
-                obj = Farm[farmIndex].Position[positionIndex].gameObject;
+                obj = Farm[farmIndex].Position[positionIndex];
             }
         }
         return obj;

@@ -39,8 +39,7 @@ public class Grenade : FriendlyFire{
 				
 				// The blast gets a tenth of the damage, truncated: Damage 25 gives 2, and any
 				// Damage below 10 gives 0.
-				float damage = (int)(Damage * 0.1F);
-				ff.Damage = (int)damage;
+				ff.Damage = (int)(Damage * 0.1F);
 				Common.Sound.playSE(Common.Sound.GetSoundFileName(5));
 				break;
 		}

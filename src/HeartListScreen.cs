@@ -14,7 +14,7 @@ public class HeartListScreen : UIMenu
 		backButton.OnTouchUp = BackButtonOnClick;
 		backButton.animationName = "Ani__UI__touch_btn_square_1";
 		
-		GameObject heartList = ((GameObject)Object.Instantiate(UIMenuPrefab.GetPrefabMenuList("heart"))) as GameObject;
+		GameObject heartList = (GameObject)Object.Instantiate(UIMenuPrefab.GetPrefabMenuList("heart"));
 		heartList.transform.parent = UIBody.transform;
 		SendHeartListPart component = heartList.GetComponentInChildren<SendHeartListPart>();
 		component.callback = SendHeartButtonOnClick;

@@ -15,7 +15,7 @@ public class InvitationScreen : UIMenu
 		backButton.OnTouchUp = BackButtonOnClick;
 		backButton.animationName = "Ani__UI__touch_btn_square_1";
 
-        GameObject inviteList = ((GameObject)Object.Instantiate(UIMenuPrefab.GetPrefabMenuList("invitation"))) as GameObject;
+        GameObject inviteList = (GameObject)Object.Instantiate(UIMenuPrefab.GetPrefabMenuList("invitation"));
         inviteList.transform.parent = UIBody.transform;
         InvitationListPart component = inviteList.GetComponentInChildren<InvitationListPart>();
         component.callback = InviteButtonOnClick;

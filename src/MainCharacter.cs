@@ -238,7 +238,7 @@ public class MainCharacter : MonoBehaviour
 			else
 			{
 				// 今持っている武器と取ったアイテムが違うなら、付け替える.
-				this.SetStatus((int)item.itemType);
+				this.SetStatus(item.itemType);
 				item.Contact(this.transform.position);
 			}
 			break;

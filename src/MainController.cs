@@ -131,8 +131,7 @@ public class MainController :  MonoBehaviour
 				else
 				{
 					// 変化途中.
-					var s = this.point;
-					this.Shield.transform.localScale = Vector3.one * s;
+					this.Shield.transform.localScale = Vector3.one * this.point;
 				}
 			}
 		}
@@ -207,7 +206,7 @@ public class MainController :  MonoBehaviour
 
 				// ゲーム画面より外にいかないように.
 				this._v.x -= dragDelta.x * n * 0.02f;
-				this._v.x = (-5.5f <= (float)this._v.x) ? ((this._v.x <= 5.5f) ? this._v.x : 5.5f) : -5.5f;
+				this._v.x = (-5.5f <= this._v.x) ? ((this._v.x <= 5.5f) ? this._v.x : 5.5f) : -5.5f;
 				if (this._transform != null)
 				{
 					this._transform.localPosition = this._v;

@@ -59,8 +59,6 @@ public class MakeItem : MonoBehaviour
 
 	void CreateItem(int index, Vector3 position)
 	{
-		GameObject clone = Common.LoadGameObject(Hangar[index], position, Quaternion.identity);
-		Transform trf = clone.transform;
-		trf.parent = Common.GameCanvas.Container.Item.transform;
+		Common.LoadGameObject(Hangar[index], position, Quaternion.identity).transform.parent = Common.GameCanvas.Container.Item.transform;
 	}
 }

@@ -102,8 +102,7 @@ public class MessageBoxItem : MonoBehaviour
 			if (name.Length>10) {
                 name = name.Substring(0, 10) + "...";
 			}
-			GameObject t_temp = trns.gameObject;
-			t_temp.GetComponent<TextMesh>().text = name;
+			trns.gameObject.GetComponent<TextMesh>().text = name;
 		}
     }
 

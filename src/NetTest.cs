@@ -105,10 +105,9 @@ public class NetTest : MonoBehaviour
 	private string CreateFormUrl(string aUrl, System.Collections.Generic.IDictionary<string, object> keyData)
 	{
 		StringBuilder builder = new StringBuilder();
-		string url = aUrl;
 
 		// `http://hogehoge/api.php?`
-		builder.Append(url);
+		builder.Append(aUrl);
 		builder.Append("?");
 
 		// `http://hogehoge/api.php?key1=value1&key2=value2`
@@ -120,9 +119,7 @@ public class NetTest : MonoBehaviour
 			builder.Append("=");
 			if (pair.Value is int )
 			{
-				int value = int.Parse(string.Empty + pair.Value);
-				string sValue = value.ToString();
-				builder.Append(sValue);
+				builder.Append(pair.Value);
 			}
 			else
 			{
@@ -132,8 +129,7 @@ public class NetTest : MonoBehaviour
 			builder.Append("&");
 		}
 
-		url = builder.ToString();
-		return url;
+		return builder.ToString();
 	}
 
 	private Dictionary<string, string> _quasaNoHeaders;

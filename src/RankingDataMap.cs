@@ -118,7 +118,6 @@ public partial class RankingDataMap : DataMapper
     /// </summary>
     public override string Serialize()
     {
-        var serializer = "Unimplemented";
-        return serializer;
+        return "Unimplemented";
     }
 }

@@ -41,8 +41,7 @@ public class TitleScreen : UIMenu
 	void GuestButtonOnClick()
 	{
 		// 現在利用規約が同意されているか？
-		bool flag = UserNetworkSaveData.GetInstance.GetGuestAgreementFlag ();
-        if (flag == false){
+        if (UserNetworkSaveData.GetInstance.GetGuestAgreementFlag () == false){
 			// 規約が受諾されていないので警告メッセージを表示する
 			DialogManager.Instance.ShowSelectDialog("ゲストプレイの場合、ゲーム内の一部の機能を使用することができません。また、ゲストプレイのデータはFivetalkログインした際に引き継ぐことはできません。本当にゲストログインしますか", DialogAction);
 		}

@@ -19,9 +19,7 @@ public class UIAnimationController : MonoBehaviour {
 
     public void SetAnimation(GameObject parent)
     {
-        UIMenu.State ms = (UIMenu.State)UIMenuController.menuCursor;
-
-        switch (ms)
+        switch (UIMenuController.menuCursor)
         {
             case UIMenu.State.RANKING_MENU:
                 StartCoroutine(Method.RankingMenu,parent);

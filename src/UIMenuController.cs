@@ -131,13 +131,13 @@ public class UIMenuController : MonoBehaviour
             
             if (UIObject["UIHeader"].GetComponent<RectTransform>() != null)
             {
-                ((GameObject)UIObject["UIHeader"]).transform.localScale = new Vector3(1f, 1f, 1f);
+                UIObject["UIHeader"].transform.localScale = new Vector3(1f, 1f, 1f);
             }
             else
             {
-                ((GameObject)UIObject["UIHeader"]).transform.localScale = new Vector3(32f, 32f, 1.0f);
+                UIObject["UIHeader"].transform.localScale = new Vector3(32f, 32f, 1.0f);
             }
-            ((GameObject)UIObject["UIHeader"]).transform.localPosition = Vector3.zero;
+            UIObject["UIHeader"].transform.localPosition = Vector3.zero;
 
             gameObject.GetComponent<HeartController>().UpdateImmediately();
         }
