@@ -50,7 +50,7 @@ public class Coin : MonoBehaviour {
 			GameObject effect = Common.LoadGameObject(this.GetEffect, v.x, v.y, v.z, Quaternion.identity);
 			effect.transform.parent = Common.GameCanvas.Container.Effect.transform;
 		}
-		Common.Sound.playSE(Common.Sound.GetSoundFileName(34));
+		Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.Coin));
 		Scoring.SetMonsterScore(Score);
 		Destroy(this.gameObject);
 	}

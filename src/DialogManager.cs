@@ -67,7 +67,7 @@ public class DialogManager
         yesButton.animationName = UIMenu.AnimationName.SmallSquareButton;
 
         CustomButton noButton = dialogObject.transform.Find("btn_no").gameObject.AddComponent<CustomButton>();
-        noButton.touchUpSound = SoundManager.GetInstance().GetSoundFileName(1);
+        noButton.touchUpSound = SoundManager.GetInstance().GetSoundFileName(SoundList.BUTTON2);
         noButton.OnTouchUp = NoButtonOnClick;
         noButton.animationName = UIMenu.AnimationName.SmallSquareButton;
     }

@@ -14,7 +14,7 @@ public class ErrorGameStartScreen : UIMenu
 				onedariButton = UIBody.transform.Find ("btn_0").gameObject.AddComponent<CustomButton> ();
 				getButton = UIBody.transform.Find ("btn_1").gameObject.AddComponent<CustomButton> ();
 				backButton = UIBody.transform.Find ("btn").gameObject.AddComponent<CustomButton> ();
-		backButton.touchUpSound = SoundManager.GetInstance().GetSoundFileName(1);
+		backButton.touchUpSound = SoundManager.GetInstance().GetSoundFileName(SoundList.BUTTON2);
 
 		onedariButton.OnTouchUp = new CustomButton.OnTouchUpEvent (OnedariButtonOnClick);
 		getButton.OnTouchUp = new CustomButton.OnTouchUpEvent (GetButtonOnClick);

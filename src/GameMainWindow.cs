@@ -131,7 +131,7 @@ public class GameMainWindow : WindowBase
     {
         if (GameStateScript.IsPlay())
         {
-            Scoring.Distance = Mathf.Clamp(Scoring.Distance + 1, 0, 999999999);
+            Scoring.Distance = Mathf.Clamp(Scoring.Distance + 1, 0, Define.Max.Distance);
             Distance.text = Scoring.Distance.ToString();
         }
     }

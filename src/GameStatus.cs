@@ -68,6 +68,6 @@ public class GameStatus {
 	}
 
 	public void ChangeCoin( int aCoin ) {
-		this.Coin = Mathf.Clamp( this.Coin + aCoin, 0, 999999999 );
+		this.Coin = Mathf.Clamp( this.Coin + aCoin, 0, Define.Max.Coin );
 	}
 }

@@ -40,7 +40,7 @@ public class Grenade : FriendlyFire{
 				// The blast gets a tenth of the damage, truncated: Damage 25 gives 2, and any
 				// Damage below 10 gives 0.
 				ff.Damage = (int)(Damage * 0.1F);
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(5));
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponGrenadeBlast));
 				break;
 		}
 	}

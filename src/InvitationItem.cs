@@ -39,9 +39,9 @@ public class InvitationItem : MonoBehaviour
 		displayNameObject.localScale *= scrollRatio;
         if (displayName != null && displayName != string.Empty && displayName != "null")
         {
-            if (displayName.Length > 10)
+            if (displayName.Length > Define.Max.NameLength)
             {
-                displayName = displayName.Substring(0, 10) + "...";
+                displayName = displayName.Substring(0, Define.Max.NameLength) + "...";
             }
             parent.transform.FindChild("name").gameObject.GetComponent<TextMesh>().text = displayName;
         }
@@ -85,9 +85,9 @@ public class InvitationItem : MonoBehaviour
 		
         if (displayName != null && displayName != string.Empty && displayName != "null")
         {
-            if (displayName.Length > 10)
+            if (displayName.Length > Define.Max.NameLength)
             {
-                displayName = displayName.Substring(0, 10) + "...";
+                displayName = displayName.Substring(0, Define.Max.NameLength) + "...";
             }
             parent.transform.FindChild("name").gameObject.GetComponent<TextMesh>().text = displayName;
         }

@@ -45,16 +45,16 @@ public class ItemScript : MonoBehaviour
 		// サウンド鳴らす
 		switch ((Define.State.Item)this.itemType) {
 		case Define.State.Item.Heart:
-			Common.Sound.playSE (Common.Sound.GetSoundFileName (21));
+			Common.Sound.playSE (Common.Sound.GetSoundFileName ((int)Define.State.Sound.HeartGet));
 			break;
 		case Define.State.Item.Slow:
-			Common.Sound.playSE (Common.Sound.GetSoundFileName (36));
+			Common.Sound.playSE (Common.Sound.GetSoundFileName ((int)Define.State.Sound.Slow2));
 			break;
 		case Define.State.Item.WallRecovery:
-			Common.Sound.playSELoop (Common.Sound.GetSoundFileName (22));
+			Common.Sound.playSELoop (Common.Sound.GetSoundFileName ((int)Define.State.Sound.WallRecovery));
 			break;
 		default:
-			Common.Sound.playSE (Common.Sound.GetSoundFileName (20));
+			Common.Sound.playSE (Common.Sound.GetSoundFileName ((int)Define.State.Sound.ItemGet));
 			break;
 		}
 		Destroy (this.gameObject);

@@ -309,7 +309,7 @@ public class MainCharacter : MonoBehaviour
 				shotCount = 30;
 				shootInterval = Common.GameCanvas.Level.WeaponInterval.MachineGun;
 				this.StopShooting();
-				ChangeUnit(0);
+				ChangeUnit((int)Define.State.Item.MachineGun);
 				StartCoroutine(Method.StartShooting);
 				break;
 
@@ -328,7 +328,7 @@ public class MainCharacter : MonoBehaviour
 				shootInterval = Common.GameCanvas.Level.WeaponInterval.ShotGun;
 				StopShooting();
 
-				ChangeUnit(1);
+				ChangeUnit((int)Define.State.Item.ShotGun);
 				StartCoroutine(Method.StartShooting);
 				break;
 
@@ -347,7 +347,7 @@ public class MainCharacter : MonoBehaviour
 				shootInterval = Common.GameCanvas.Level.WeaponInterval.Laser;
 				StopShooting();
 
-				ChangeUnit(2);
+				ChangeUnit((int)Define.State.Item.Laser);
 				StartCoroutine(Method.StartShootingLaser);
 				break;
 
@@ -366,7 +366,7 @@ public class MainCharacter : MonoBehaviour
 				shootInterval = Common.GameCanvas.Level.WeaponInterval.Grenader;
 				StopShooting();
 
-				ChangeUnit(3);
+				ChangeUnit((int)Define.State.Item.Grenade);
 				StartCoroutine(Method.StartShooting);
 				break;
 
@@ -385,7 +385,7 @@ public class MainCharacter : MonoBehaviour
 				shootInterval = Common.GameCanvas.Level.WeaponInterval.Bomb;
 				StopShooting();
 
-				ChangeUnit(4);
+				ChangeUnit((int)Define.State.Item.Bomb);
 				StartCoroutine(Method.StartShootingBomb);
 				break;
 
@@ -394,7 +394,7 @@ public class MainCharacter : MonoBehaviour
 				case Define.State.Item.WallRecovery:
 					Common.GameCanvas.Windows.Main.HealthIconPush();
 				Common.GameCanvas.Windows.Main.RecoveryHealth(5);
-				ChangeUnit(6);
+				ChangeUnit((int)Define.State.Item.WallRecovery);
 				break;
 
 				// in case slow.
@@ -403,7 +403,7 @@ public class MainCharacter : MonoBehaviour
 				GameStateScript.State = GameStateScript.StateKind.Slow;
 				if (slowTime == 0)
 				{
-					ChangeUnit(5);
+					ChangeUnit((int)Define.State.Item.Slow);
 					SlowEffect = Common.LoadGameObject(Common.GameCanvas.Item.Slow, 0, 0, 0, Quaternion.identity);
 					SlowEffect.transform.parent = Common.GameCanvas.Container.Effect.transform;
 				}
@@ -413,7 +413,7 @@ public class MainCharacter : MonoBehaviour
 				// アイテム>ハート
 				case Define.State.Item.Heart:
 				Scoring.getHeart++;
-				ChangeUnit(7);
+				ChangeUnit((int)Define.State.Item.Heart);
 				break;
 
 				// in case normal laser.
@@ -487,7 +487,7 @@ public class MainCharacter : MonoBehaviour
 			case FriendlyFire.WeaponKind.Normal:
 				ammoObj = Common.LoadGameObject(Ammos[arr].Instance, x, y, z, quate);
 				Common.LoadGameObject(Ammos[arr].Effect, x, y, z, quate).transform.parent = Common.GameCanvas.Container.Effect.transform;
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(0), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponNormal), 0f, null);
 				break;
 
 			// 機関銃.
@@ -498,21 +498,21 @@ public class MainCharacter : MonoBehaviour
 				FriendlyFire ff = ammoObj2.GetComponent<FriendlyFire>();
 				ff.Damage = this.Attack;
 				Common.LoadGameObject(Ammos[arr].Effect, x, y, z, quate).transform.parent = Common.GameCanvas.Container.Effect.transform;
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(1), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponMachine), 0f, null);
 				break;
 
 			// ショットガン.
 			case FriendlyFire.WeaponKind.Shotgun:
 				ammoObj = Common.LoadGameObject(Ammos[arr].Instance, x, y, z, quate);
 				Common.LoadGameObject(Ammos[arr].Effect, x, y, z, quate).transform.parent = Common.GameCanvas.Container.Effect.transform;
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(2), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponShotgun), 0f, null);
 				break;
 
 			// レーザー.
 			case FriendlyFire.WeaponKind.Laser:
 				ammoObj = Common.LoadGameObject(Ammos[arr].Instance, x, y, z, quate);
 				Common.LoadGameObject(Ammos[arr].Effect, x, y, z, quate).transform.parent = Common.GameCanvas.Container.Effect.transform;
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(3), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponLaser), 0f, null);
 				break;
 
 				// in case laser charge - it does not exit at present.
@@ -523,14 +523,14 @@ public class MainCharacter : MonoBehaviour
 			case FriendlyFire.WeaponKind.Grenade:
 				ammoObj = Common.LoadGameObject(Ammos[arr].Instance, x, y, z, quate);
 				Common.LoadGameObject(Ammos[arr].Effect, x, y, z, quate).transform.parent = Common.GameCanvas.Container.Effect.transform;
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(4), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponGrenade), 0f, null);
 				break;
 
 			// ボム.
 			case FriendlyFire.WeaponKind.Bomb:
 				ammoObj = Common.LoadGameObject(Ammos[arr].Instance, x, y, z, quate);
 				Common.LoadGameObject(Ammos[arr].Effect, x, y, z, quate).transform.parent = Common.GameCanvas.Container.Effect.transform;
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(6), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.WeaponGrenadeBomb), 0f, null);
 				break;
 		}
 
@@ -630,7 +630,7 @@ public class MainCharacter : MonoBehaviour
 		Status = HeroStatus.Hit;
 		Wedge.SetActive(true);
 
-		Common.Sound.playSE(Common.Sound.GetSoundFileName(8), 0f, null);
+		Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.PlayerDamege), 0f, null);
 
 		for (var i = 0; 10 > i; i++)
 		{

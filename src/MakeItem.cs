@@ -48,13 +48,13 @@ public class MakeItem : MonoBehaviour
 	{
 		// すぐに作ると他のアイテムと被るので
 		StartCoroutine( Common.DelayAction( 1.0f, delegate() {
-			CreateItem( 6, position );
+			CreateItem( (int)Define.State.Item.WallRecovery, position );
 		} ) );
 	}
 	//ハート生成アイテム
 	public void Heart(Vector3 position)
 	{
-		CreateItem(7, position);
+		CreateItem((int)Define.State.Item.Heart, position);
 	}
 
 	void CreateItem(int index, Vector3 position)

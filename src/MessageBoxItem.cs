@@ -99,8 +99,8 @@ public class MessageBoxItem : MonoBehaviour
 
 		if(name != null && name != string.Empty && name != "null")
 		{
-			if (name.Length>10) {
-                name = name.Substring(0, 10) + "...";
+			if (name.Length>Define.Max.NameLength) {
+                name = name.Substring(0, Define.Max.NameLength) + "...";
 			}
 			trns.gameObject.GetComponent<TextMesh>().text = name;
 		}

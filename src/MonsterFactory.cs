@@ -92,7 +92,7 @@ public class MonsterFactory : MonoBehaviour
 					CancelInvoke( Method.MakeMonster );
 					Common.GameCanvas.Barricade.StopWave();
 					Common.GameCanvas.HeadUp.Warning();
-					Common.Sound.playSE(Common.Sound.GetSoundFileName(35));
+					Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.King));
 
 					StartCoroutine( Common.DelayAction( 3.0f, delegate() {
 						CreateFarm( _stage, _wave );
@@ -135,7 +135,7 @@ public class MonsterFactory : MonoBehaviour
 					if ( Scoring.Combo == 5 )
 					{
 						Common.GameCanvas.HeadUp.ChainStart(position);
-						Common.Sound.playSE(Common.Sound.GetSoundFileName(33));
+						Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.Chain));
 					}
 					Scoring.Chain ++;
 					StartCoroutine (CreateCoin (position, Scoring.Chain));

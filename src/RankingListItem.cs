@@ -45,9 +45,9 @@ public class RankingListItem : MonoBehaviour {
         parent.transform.FindChild("name").localScale = parent.transform.FindChild("name").localScale*fRatio;
         if (nameText != null && nameText != string.Empty && nameText != "null")
         {
-            if (nameText.Length > 10)
+            if (nameText.Length > Define.Max.NameLength)
             {
-                nameText = nameText.Substring(0, 10) + "...";
+                nameText = nameText.Substring(0, Define.Max.NameLength) + "...";
             }
             tm.text = nameText;
         }

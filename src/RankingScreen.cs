@@ -45,7 +45,7 @@ public class RankingScreen : UIMenu {
 
         // Only the stage button gets its own touch-up sound, sound 2. It leads to the item select
         // dialog with event 0, while the other four buttons use event 1.
-        playGameButton.touchUpSound = SoundManager.GetInstance ().GetSoundFileName (2);
+        playGameButton.touchUpSound = SoundManager.GetInstance ().GetSoundFileName ((int)Define.UI.Sound.Play);
 
         playGameButton.OnTouchUp = ItemSelectButtonOnClick;
         playGameButton.animationName = "Ani__UI__touch_btn_circle_1";

@@ -14,7 +14,7 @@ public class RankingSendConfirmation : UIMenu {
         confirmButton = UIBody.transform.Find ("btn").gameObject.AddComponent<CustomButton> ();
         backButton = UIBody.transform.Find ("back").gameObject.AddComponent<CustomButton> ();
 
-        backButton.touchUpSound = SoundManager.GetInstance ().GetSoundFileName (1);
+        backButton.touchUpSound = SoundManager.GetInstance ().GetSoundFileName (SoundList.BUTTON2);
 
         confirmButton.OnTouchUp = ConfirmButtonOnClick;
         backButton.OnTouchUp = BackButtonOnClick;

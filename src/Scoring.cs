@@ -35,17 +35,17 @@ public class Scoring{
 	public static void SetMonsterScoreWithLength(int monsterScore,float position_y)
 	{
 		float monsterLength = monsterScore * GetMonsterLength (position_y);
-		Score = Mathf.Clamp (Score + (int)monsterLength, 0, 999999999);
+		Score = Mathf.Clamp (Score + (int)monsterLength, 0, Define.Max.Score);
 		Common.GameCanvas.Windows.Main.Score.text = Score.ToString ();	
 	}
 	public static void SetMonsterScore(int monsterScore)
 	{
-		Score = Mathf.Clamp (Score + monsterScore, 0, 999999999);
+		Score = Mathf.Clamp (Score + monsterScore, 0, Define.Max.Score);
         Common.GameCanvas.Windows.Main.Score.text = Score.ToString ();
 	}
 	public static void SetCoin(int value)
 	{
-		Coin = Mathf.Clamp (Coin + value, 0, 999999999);
+		Coin = Mathf.Clamp (Coin + value, 0, Define.Max.Coin);
         Common.GameCanvas.Windows.Main.Coin.text = Coin.ToString ();
 	}
 	public static float GetMonsterLength(float position_y)

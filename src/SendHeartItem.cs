@@ -36,9 +36,9 @@ public class SendHeartItem : MonoBehaviour {
         
         if (pro.display_name != null && pro.display_name != string.Empty && pro.display_name != "null")
         {
-            if (des.Length > 10)
+            if (des.Length > Define.Max.NameLength)
             {
-                des = des.Substring(0, 10);
+                des = des.Substring(0, Define.Max.NameLength);
             }
             tm.text = des;
         }
@@ -83,9 +83,9 @@ public class SendHeartItem : MonoBehaviour {
         
         if (pro.display_name != null && pro.display_name != string.Empty && pro.display_name != "null")
         {
-            if (des.Length > 10)
+            if (des.Length > Define.Max.NameLength)
             {
-                des = des.Substring(0, 10);
+                des = des.Substring(0, Define.Max.NameLength);
             }
             tm.text = des;
         }

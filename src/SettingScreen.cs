@@ -43,7 +43,7 @@ public class SettingScreen : UIMenu {
         }
 
         // The back button plays sound 1 on release, like the back button of the send confirmation.
-        backButton.touchUpSound = SoundManager.GetInstance ().GetSoundFileName (1);
+        backButton.touchUpSound = SoundManager.GetInstance ().GetSoundFileName (SoundList.BUTTON2);
 
         howToPlayButton.OnTouchUp = HowToPlayButtonOnClick;
         privacyButton.OnTouchUp = PrivacyButtonOnClick;

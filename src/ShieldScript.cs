@@ -107,7 +107,7 @@ public class ShieldScript : MonoBehaviour
 					other.gameObject.GetComponent<MonsterFire>().HitAnimation(_transform.position);
 				}
 
-				Common.Sound.playSE(Common.Sound.GetSoundFileName(8), 0f, null);
+				Common.Sound.playSE(Common.Sound.GetSoundFileName((int)Define.State.Sound.PlayerDamege), 0f, null);
 				Destroy(other.gameObject);
 				this.State = ShieldScript.StateKind.None;
 				Destroy(gameObject);

@@ -221,7 +221,7 @@ public class SoundManager : MonoBehaviour
 		public string GetSoundFileName (int var)
 		{
 				if (soundFileName == null) {
-						soundFileName = GetSoundFile (2);
+						soundFileName = GetSoundFile ((int)SceneKind.Game);
 				}
 
 				return soundFileName [var];
@@ -234,7 +234,7 @@ public class SoundManager : MonoBehaviour
 		public string GetBgmFileName (int var)
 		{
 				if (bgmFileName == null) {
-						bgmFileName = GetBgmFile (2);
+						bgmFileName = GetBgmFile ((int)SceneKind.Game);
 				}
 				return bgmFileName [var];
 		}
