@@ -87,6 +87,8 @@ public class AppCManager : MonoBehaviour
 	//アイテムの個数をサーバーから端末へ転送
 	public void SyncItemCountToLocal ()
 	{
+		// The saved status is read first, so that the merge and the save below start from it.
+		Common.Cache.Game.Load ();
 		// A local count only ever rises to the server's value: local 3 with server 5 gives 5,
 		// while local 5 with server 3 keeps 5.
 		int item01 = appCCloud.Purchase.GetItemCount ("1");

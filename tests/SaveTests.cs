@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using ServerStandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The saves (PlayerPrefs settings, the encrypted status files). Each test starts as a fresh install in its own data
@@ -102,5 +104,47 @@ public sealed class SaveTests : IDisposable
         Assert.Equal(50, loaded.Experience);
         Assert.Equal(Common.Cache.Tables.Growth[1].Attack, loaded.Attack);
         Assert.Equal(1, loaded.Holder.Item02);
+    }
+
+    [Fact]
+    public void SavedCoinsAndItemsSurviveAResumeOnTheTitleBeforeTheLogin()
+    {
+        var server = new GameServerStandIn();
+        server.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + server.Port);
+        UIMenuController.menuStatus = UIMenu.Status.Normal;
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        var host = new HostConsole(log);
+        try
+        {
+            // a new Fivetalk player signs in (the app goes to the background and back) and quits; plays brought coins
+            host.Start();
+            foreach (string line in new[] { "tap btn_0", "wait 3", "tap btn_0", "pause", "resume", "wait 3", "quit" })
+                host.Execute(line);
+            var game = new GameStatus();
+            game.Coin = 9005;
+            game.HaveItem02 = 1;
+            game.Save();
+            Restart();
+
+            // the next start: to the background and back on the player's title, then the login to the home
+            host.Start();
+            foreach (string line in new[] { "wait 2", "pause", "resume", "wait 1", "tap Root/btn_0", "wait 4" })
+                host.Execute(line);
+            Assert.Equal(UIMenu.State.RANKING_MENU, UIMenuController.menuCursor);
+            Assert.Equal("9,005", host.Find("UI__newhdr(Clone)/coin").GetComponent<Text>().text);
+            var saved = new GameStatus();
+            saved.Load();
+            Assert.Equal(9005, saved.Coin);
+            Assert.Equal(1, saved.HaveItem02);
+            Assert.DoesNotContain("[exception]", log.ToString());
+        }
+        finally
+        {
+            Console.SetOut(console);
+            server.Stop();
+        }
     }
 }
